@@ -44,9 +44,9 @@ namespace AppUI
         /// </summary>
         public void InitPlatUsers()
         {
-            Menus[EPlat.Pin] = this.menu_PinUser;
-            Menus[EPlat.Tao] = this.menu_TaoUser;
-            Menus[EPlat.P1688] = this.menu_1688User;
+            Menus[EPlat.Pinduoduo] = this.menu_PinUser;
+            Menus[EPlat.Taobao] = this.menu_TaoUser;
+            Menus[EPlat.Ali1688] = this.menu_1688User;
             Menus[EPlat.Duo] = this.menu_DuoUser;
             Menus[EPlat.Ali] = this.menu_AliUser;
             foreach (var kl in PlatUserExt.UserMgrs)
@@ -55,7 +55,7 @@ namespace AppUI
                 var mgr = kl.Value;
 
                 // Only Tao gets a command and menu items, so Commands holds a key only for Tao.
-                if (plat != EPlat.Tao)
+                if (plat != EPlat.Taobao)
                     continue;
 
                 var cmdText = $"{PlatTool.ECPlatToName(plat)}小号";

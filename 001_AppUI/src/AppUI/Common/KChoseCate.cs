@@ -12,7 +12,6 @@ using MaterialSkin.Controls;
 using AppBase;
 using AppUI.CtrlExt;
 using AppUI.Properties;
-using AppUI.Controls;
 using Base;
 using AppBase.PlatCateDef;
 

@@ -1,7 +1,6 @@
 using AppBase;
 using AppBase.Common;
 using AppUI.Common;
-using Base.Data.JourDef;
 using System;
 using System.Reflection;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.Windows.Forms;
 using Base;
 using AppBase.PlatUserDef;
 using System.Text;
-using Base.Data;
 
 namespace AppUI.CtrlExt.DataGrid
 {
@@ -376,7 +374,7 @@ namespace AppUI.CtrlExt.DataGrid
         public static void BatchSelect(this DataGridView dgv, int minIndex, int maxIndex, bool val)
         {
             if (minIndex < 0) minIndex = 0;
-            if (maxIndex >= dgv.RowCount) maxIndex = dgv.RowCount - 1;
+            if (maxIndex > dgv.RowCount) maxIndex = dgv.RowCount;
             for (int i = minIndex; i < maxIndex; i++)
             {
                 DataGridViewRow row = dgv.Rows[i];
