@@ -4,7 +4,6 @@ using Base;
 using Base.MTask;
 using Logic.Common;
 using Logic.MallDef;
-using Logic.WebAssist;
 using Newtonsoft.Json.Linq;
 
 using System.Security.Cryptography;

@@ -7,7 +7,6 @@ using AppBase.PlatCateDef;
 using AppBase.ItemAnalyze;
 
 using Logic.MallDef;
-using Logic.DataBase.DbWorkerExt;
 using Base.MTask;
 
 namespace Logic.ItemUpload

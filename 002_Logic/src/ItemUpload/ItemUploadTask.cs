@@ -176,10 +176,10 @@ namespace Logic.ItemUpload
             // task null and fails on the next line.
             AnalyzeTask_Base task = null;
             switch ( UploadInfo.SrcPlat ) {
-                case EPlat.PingDD:
+                case EPlat.Pinduoduo:
                     task = ItemAnalyzeTool.CreateTask_PinDD( UploadInfo.SrcId, UploadParam.AnalyzeMethod_PinDD );
                     break;
-                case EPlat.TaoBao:
+                case EPlat.Taobao:
                     task = ItemAnalyzeTool.CreateTask_TaoBao( UploadInfo.SrcId, UploadParam.AnalyzeMethod_TaoBao );
                     break;
                 case EPlat.Ali1688:
@@ -361,7 +361,7 @@ namespace Logic.ItemUpload
             PlatCate chosedCate = null;
             if ( UploadParam.CateMethod == ECateMethod.UseSource ) {
                 // The source category is reused only for PinDD items.
-                if ( SrcItem.Plat == EPlat.PingDD ) {
+                if ( SrcItem.Plat == EPlat.Pinduoduo ) {
                     if ( SrcItem.LeafCate != null )
                         chosedCate = SrcItem.LeafCate;
                 }

@@ -11,7 +11,6 @@ using AppBase.PlatCateDef;
 using Base.MTask;
 
 using Logic.MallDef;
-using Logic.ItemSearch;
 
 namespace Logic.ItemUpload
 {
@@ -49,7 +48,7 @@ namespace Logic.ItemUpload
         // 派生属性
         public string SrcBrief => SrcPlat.ItemToBrief(SrcId);
         public string SrcLink => SrcPlat.ItemToLink(SrcId);
-        public string DestLink => EPlat.PDD.ItemToLink(DestId);
+        public string DestLink => EPlat.Pinduoduo.ItemToLink(DestId);
     }
 
     public class UploadFail : IUniqueObject

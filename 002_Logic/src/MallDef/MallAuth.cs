@@ -15,9 +15,8 @@ namespace Logic.MallDef
             // 既查updateItem又查onrder
             TaskPoolSelector<MallAuthInfo> selector = new TaskPoolSelector<MallAuthInfo>();
             selector.ParalCount = 4;
-            // This relies on EApiId values between Item and Order being contiguous; one token
-            // exchange runs for each id in that range.
-            for (EApiId apiId=EApiId.Item; apiId <= EApiId.Order; apiId++)
+            // One token exchange runs for each registered id, from Item up to Count.
+            for (EApiId apiId=EApiId.Item; apiId < EApiId.Count; apiId++)
             {
                 ApiCreateToken task = new ApiCreateToken();
                 task.ApiId = apiId;

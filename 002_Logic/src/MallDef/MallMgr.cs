@@ -5,7 +5,7 @@ using System.Linq;
 using Base;
 using Base.MTask;
 using AppBase;
-using Logic.DataBase.DbWorkerExt;
+using static Logic.DataBase.DbWorkerExt;
 
 namespace Logic.MallDef
 {

@@ -12,7 +12,6 @@ using Newtonsoft.Json.Linq;
 using AppBase.PlatItemDef;
 using Logic.ItemUpload;
 using Logic.PropAdapter;
-using Logic.MallApi;
 using AppBase.PlatCateDef;
 using AppBase.ImageExt;
 

@@ -7,7 +7,6 @@ using AppBase.Common;
 using AppBase.ImageExt;
 using AppBase.PlatItemDef;
 using Base.MTask;
-using Base.WebEntity;
 
 
 namespace Logic.ItemUpload.Util

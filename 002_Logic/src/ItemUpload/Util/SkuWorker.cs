@@ -3,7 +3,6 @@ using Logic.MallDef;
 using Logic.Touch;
 using AppBase.PlatItemDef;
 using Base;
-using Base.WebEntity;
 using Logic.Common;
 
 namespace Logic.ItemUpload.Util
