@@ -30,7 +30,7 @@ namespace Metro.Common
         private ToolStripSeparator toolStripSeparator6;
         private ToolStripButton tsb_DeleteMall;
 
-        public EAvalParts AvalParts = EAvalParts.ChkAuth;
+        public EAvalParts AvalParts = EAvalParts.ApiItem;
 
         private IContainer components = null;
 
@@ -61,6 +61,8 @@ namespace Metro.Common
             // shop that already has a row.
             Mall.OnMallChanged += AttachMall;
             Mall.OnDeleteMall += OnDeleteMall;
+            // Upload count, upload error and cost template changes redraw the row too.
+            Mall.OnUploadChanged += AttachMall;
         }
 
         /// <summary>
@@ -87,13 +89,20 @@ namespace Metro.Common
 
             DataGridExtGrid.NewColumn(dg_List, "到期时间", 120, null, false, true)
                 .AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
+
+            DataGridExtGrid.NewColumn(dg_List, "运费模板", 80, "cost_tmpl", false, true)
+                .DefaultCellStyle.ForeColor = Color.DarkCyan;
+            DataGridExtGrid.NewColumn(dg_List, "上货", 60, null, false, true);
         }
 
         protected virtual void AttachMall(Mall mall)
 		{
             var row = DataGridExtGrid.AttachRow(dg_List, mall
                 , new CellData(mall.DisplayName, null, mall.LoginColor())
-                , new CellData(mall.AuthText(EApiFunc.API_Get), null, mall.AuthColor(EApiFunc.API_Get))
+                , new CellData(mall.AuthText(EApiFunc.Item), null, mall.AuthColor(EApiFunc.Item))
+                // A shop without a template still shows a text, so the cell can be clicked.
+                , string.IsNullOrEmpty(mall.CostTmplName) ? "未选择" : mall.CostTmplName
+                , new CellData(mall.UploadDisplay(), null, mall.UploadColor())
                 );
             
             // Index 1 is the expiry column, so the shop's remarks show as its tooltip.
@@ -106,8 +115,8 @@ namespace Metro.Common
         }
 
 		/// <summary>
-		/// The row Tag holds the Mall. Only the name column reacts to a click; the expiry column
-		/// has no property name and falls through.
+		/// The row Tag holds the Mall. The name and template columns react to a click; the other
+		/// columns have no property name and fall through.
 		/// </summary>
 		protected virtual void OnClickContent(DataGridView dg, DataGridViewCell cell) 
 		{
@@ -117,6 +126,9 @@ namespace Metro.Common
 			{
 				case("mall_name"):
 					mall.OpenMMS();
+					break;
+				case("cost_tmpl"):
+					new KCostTmplMgr() { TargetMall = mall }.Show(this);
 					break;
 			}
 		}
@@ -133,7 +145,7 @@ namespace Metro.Common
 
         private void tsb_AddMall_Click(object sender, EventArgs e)
         {
-            new KAuthCode().SetApiId(EApiId.TransOut).Show(this);
+            new KAuthCode().SetApiId(EApiId.Item).Show(this);
         }
 
         protected override void Dispose(bool disposing)

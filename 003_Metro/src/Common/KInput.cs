@@ -141,19 +141,19 @@ namespace Metro.Common
 	{
         public static Color LoginColor(this Logic.MallDef.Mall mall)
         {
-            // Unknown, Normal and any unlisted state are black. BanLogin and NeedLogin are both
-            // red.
+            // Login_Un, Login_Success and any unlisted state are black. Login_Failure and
+            // Login_Invalid are both red.
             switch (mall.LoginState)
             {
-                case ELoginState.Unknown:
+                case ELoginState.Login_Un:
                     return Color.Black;
-                case ELoginState.Normal:
+                case ELoginState.Login_Success:
                     return Color.Black;
-                case ELoginState.WaitLogin:
+                case ELoginState.Login_Ing:
                     return Color.DodgerBlue;
-                case ELoginState.BanLogin:
+                case ELoginState.Login_Failure:
                     return Color.Red;
-                case ELoginState.NeedLogin:
+                case ELoginState.Login_Invalid:
                     return Color.Red;
                 default:
                     return Color.Black;

@@ -22,7 +22,6 @@ using Base.MTask;
 using AppBase.PlatCateDef;
 using Base;
 using Logic.Common;
-using Logic.Plat;
 
 #endregion
 
@@ -47,6 +46,8 @@ namespace Metro.ItemUpload
             #region 上货列表
             dg_List.InitializeDGV(true, 25);
             dg_List.BindTabTitle(tabPage1, "上货列表");
+            dg_List.BindTsbButtons(tsb_Delete, tsb_Clean);
+            dg_List.RegisterOnClickContent(OnClickListContent);
 
             dg_List.NewColumn("商品ID", 120);
             // The property keys "item_title", "mall_name" and "com_name" are looked up again by
@@ -368,7 +369,7 @@ namespace Metro.ItemUpload
 
         /// <summary>
         /// With insert true the row goes through InsertRow instead of NewRow. Both paths fill the
-        /// same first two columns.
+        /// same first three columns.
         /// </summary>
         public DataGridViewRow AttachUploadInfo(UploadInfo info, bool insert = false)
         {
@@ -376,14 +377,43 @@ namespace Metro.ItemUpload
             {
                 return this.dg_List.InsertRow(info,
                     new CellData(info.SrcBrief, info.SrcLink),
-                    info.CustomTitle
+                    info.CustomTitle,
+                    "编辑"
                     );
             }
 
             return this.dg_List.NewRow(info,                
                 new CellData(info.SrcBrief, info.SrcLink),
-                info.CustomTitle
+                info.CustomTitle,
+                "编辑"
                 );
+        }
+
+        /// <summary>
+        /// 编辑 opens KInput with the row's title; the input becomes the row's custom title.
+        /// </summary>
+        void OnClickListContent(DataGridView dg, DataGridViewCell cell)
+        {
+            if (cell.OwningColumn.HeaderText != "编辑") return;
+
+            var frm = new KInput();
+            frm.Text = "自定义标题";
+            frm.UserData = cell.OwningRow.Tag as UploadInfo;
+            frm.InitTxt(cell.OwningRow.GetCellByProp("item_title").Value as string, "输入自定义标题");
+            frm.OnInput = OnInputTitle;
+            frm.Show(this);
+        }
+
+        void OnInputTitle(object ud, string title)
+        {
+            var info = ud as UploadInfo;
+            info.CustomTitle = title;
+
+            // The row may have been deleted while the dialog was open.
+            var dr = dg_List.GetRow(info);
+            if (null == dr) return;
+
+            dr.GetCellByProp("item_title").Value = title;
         }
 
         /// <summary>
@@ -430,7 +460,7 @@ namespace Metro.ItemUpload
 
         private void tsb_Import_Click(object sender, EventArgs e)
         {
-            string content = KTool.ChoseFileAndReadText(EFilter.csv);
+            string content = KTool.ChoseFileAndReadText(EFilter.CsvTxt);
             this.ImportUploadData(content);
         }
 
