@@ -77,6 +77,7 @@ namespace Metro.ItemUpload
             this.cbo_BrandProc = new System.Windows.Forms.ComboBox();
             this.label28 = new System.Windows.Forms.Label();
             this.btn_ChoseCate = new MaterialSkin.Controls.MaterialButton();
+            this.btn_SaveConfig = new MaterialSkin.Controls.MaterialButton();
             this.cbo_CateMethod = new System.Windows.Forms.ComboBox();
             this.label27 = new System.Windows.Forms.Label();
             this.xPanderPanel4 = new BSE.Windows.Forms.XPanderPanel();
@@ -187,6 +188,7 @@ namespace Metro.ItemUpload
             // panel2
             // 
             this.panel2.Controls.Add(this.xPanderPanelList1);
+            this.panel2.Controls.Add(this.btn_SaveConfig);
             this.panel2.CustomColors.BorderColor = System.Drawing.Color.FromArgb(184, 184, 184);
             this.panel2.CustomColors.CaptionCloseIcon = System.Drawing.SystemColors.ControlText;
             this.panel2.CustomColors.CaptionExpandIcon = System.Drawing.Color.SaddleBrown;
@@ -966,6 +968,15 @@ namespace Metro.ItemUpload
             this.label28.TabIndex = 16;
             this.label28.Text = "品牌属性处理";
             // 
+            // btn_SaveConfig
+            // 
+            this.btn_SaveConfig.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.btn_SaveConfig.IsShowBorder = true;
+            this.btn_SaveConfig.Name = "btn_SaveConfig";
+            this.btn_SaveConfig.Size = new System.Drawing.Size(250, 30);
+            this.btn_SaveConfig.Text = "保存配置";
+            this.btn_SaveConfig.Click += new System.EventHandler(this.btn_SaveConfig_Click);
+            // 
             // btn_ChoseCate
             // 
             this.btn_ChoseCate.BackColor = System.Drawing.Color.Transparent;
@@ -1734,6 +1745,7 @@ namespace Metro.ItemUpload
 
         private Metro.Common.CMallList ctrl_MallList;
         private BSE.Windows.Forms.XPanderPanelList xPanderPanelList1;
+        private MaterialSkin.Controls.MaterialButton btn_SaveConfig;
         private BSE.Windows.Forms.XPanderPanel xPanderPanel1;
         private BSE.Windows.Forms.XPanderPanel xPanderPanel2;
         private System.Windows.Forms.Label label2;
