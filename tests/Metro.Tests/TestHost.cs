@@ -123,6 +123,28 @@ namespace Metro.Tests
             }
         }
 
+        /// <summary>
+        /// A one-time code for the shop, the way a user gets it: the authorisation page of the API's
+        /// AuthUrl, then the link of that shop.
+        /// </summary>
+        public static async Task<string> AuthCode(string account)
+        {
+            var api = Logic.Api.ApiPool.GetApi(Logic.Api.EApiId.Item);
+            string page = await new Base.Http.LightHttp(api.AuthUrl).DoGet();
+            var link = System.Text.RegularExpressions.Regex.Match(page, "href=\"([^\"]*account=" + account + ")\"").Groups[1].Value;
+            string shown = await new Base.Http.LightHttp(WebUtility.HtmlDecode(link)).DoGet();
+            return System.Text.RegularExpressions.Regex.Match(shown, "code=(\\w+)").Groups[1].Value;
+        }
+
+        /// <summary>The shop added through 添加店铺's own call (MallAuth.ExchangeCode), or the one already added.</summary>
+        public static async Task<Logic.MallDef.Mall> AddShop(string account)
+        {
+            var mall = Logic.MallDef.MallMgr.Instance.GetMall(account);
+            if (mall != null && mall.IsAuthed(Logic.Api.EApiFunc.Item)) return mall;
+            Assert.True(await Logic.MallDef.MallAuth.ExchangeCode(await AuthCode(account)));
+            return Logic.MallDef.MallMgr.Instance.GetMall(account);
+        }
+
         /// <summary>A private field of a form (its designer's controls), by name.</summary>
         public static T Field<T>(object owner, string name)
         {
@@ -139,6 +161,11 @@ namespace Metro.Tests
             lock (locker)
             {
                 if (uiThread != null) return;
+                // Each run starts as a fresh install: no shops, buyers, saved settings or category tree.
+                string root = AppDomain.CurrentDomain.BaseDirectory;
+                if (Directory.Exists(Path.Combine(root, "LocalDB"))) Directory.Delete(Path.Combine(root, "LocalDB"), true);
+                foreach (var file in Directory.GetFiles(Path.Combine(root, "Config")))
+                    if (!Path.GetFileName(file).StartsWith("prop_")) File.Delete(file);
                 var ready = new ManualResetEventSlim();
                 uiThread = new Thread(() =>
                 {

@@ -188,6 +188,8 @@ namespace Base.Http
                 req.Timeout = timeOut;
                 req.ReadWriteTimeout = rwTimeOut;
                 req.AllowAutoRedirect = false;
+                // 不复用连接: Mono 复用已被服务端关闭的连接时读取失败 (ReceiveFailure)
+                req.KeepAlive = false;
                 req.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 foreach (var pair in headers)
                     ApplyHeader(req, pair.Key, pair.Value);
