@@ -188,6 +188,8 @@ namespace CefSharp.WinForms
             }
             pnlLinks.ResumeLayout();
             txtPage.Text = ToText(html);
+            // Mono docks the page text only on a later layout when no link changed the link panel
+            PerformLayout();
         }
 
         static string ToText(string html)
