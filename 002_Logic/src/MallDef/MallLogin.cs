@@ -45,7 +45,7 @@ namespace Logic.MallDef
 function input_password()
 {{
 	var input_password = document.getElementById('passwordId')
-	hack_react_modify(input_password, '{(!TargetMall.Password.Contains("'") ? TargetMall.Password : string.Empty)}')
+	hack_react_modify(input_password, '{(TargetMall.Password?.Contains("'") == false ? TargetMall.Password : string.Empty)}')
 }}
 
 function loop_check()
