@@ -33,7 +33,8 @@ namespace Metro.Tests
                 fresh.Show();
                 Assert.Equal("新款", TestHost.Field<TextBoxString>(fresh, "txt_TitlePrefix").Text);
                 Assert.Equal(2, TestHost.Field<ComboBox>(fresh, "cbo_PostageProc").SelectedIndex);
-                fresh.Close();
+                // Hidden, not closed: its shop list stays subscribed to the static shop events for the run.
+                fresh.Hide();
                 await System.Threading.Tasks.Task.Yield();
             });
         }
