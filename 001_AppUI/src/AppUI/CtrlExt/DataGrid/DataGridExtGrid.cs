@@ -38,6 +38,13 @@ namespace AppUI.CtrlExt.DataGrid
             dgv.NewCheckColumn(defaultChecked);
             dgv.RegisterOnClickContent(OnClickUrlCell);
             dgv.CellMouseDown += OnCellClick_BatchSelect;
+            dgv.ColumnHeaderMouseClick += OnClickHeader;
+        }
+        static void OnClickHeader(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            var header = (sender as DataGridView).Columns[e.ColumnIndex].HeaderCell;
+            (header as DataGridHeaderCellSerial)?.OnClickHeader(e);
+            (header as DataGridHeaderCellCheck)?.OnClickHeader(e);
         }
         public static void EnableDoubleBuffer(this DataGridView dgv)
         {
@@ -356,9 +363,11 @@ namespace AppUI.CtrlExt.DataGrid
                 bool isChecked = !Convert.ToBoolean((end as DataGridViewCheckBoxCell).EditedFormattedValue);
                 int minIndex = start.RowIndex > end.RowIndex ? end.RowIndex : start.RowIndex;
                 int maxIndex = start.RowIndex > end.RowIndex ? start.RowIndex : end.RowIndex;
-                // Both ends are included. For example, rows 2 to 5 set 4 checkboxes.
+                // Both ends are included. For example, rows 2 to 5 set 4 checkboxes. The clicked
+                // box is left to its own toggle, which gives it the same value.
                 for (int index = minIndex; index <= maxIndex; index++)
                 {
+                    if (index == end.RowIndex) continue;
                     DataGridViewRow row = dg.Rows[index];
                     DataGridViewCheckBoxCell cell = row.Cells[DataGridExtGrid.CheckIndex] as DataGridViewCheckBoxCell;
                     cell.Value = isChecked;

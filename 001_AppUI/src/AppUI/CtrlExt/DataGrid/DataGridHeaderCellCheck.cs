@@ -69,9 +69,11 @@ namespace AppUI.CtrlExt.DataGrid
             ControlPaint.DrawCheckBox(graphics, x, y, size, size, IsChecked ? ButtonState.Checked : ButtonState.Normal);
         }
 
-        protected override void OnMouseClick(DataGridViewCellMouseEventArgs e)
+        /// <summary>
+        /// 表格的 ColumnHeaderMouseClick 转来 (Mono 不把表头点击交给表头单元格)
+        /// </summary>
+        internal void OnClickHeader(DataGridViewCellMouseEventArgs e)
         {
-            base.OnMouseClick(e);
             var dgv = DataGridView;
             if (dgv == null || e.Button != MouseButtons.Left) return;
 

@@ -60,10 +60,11 @@ namespace AppUI.CtrlExt.DataGrid
             IsMouseOver = false;
         }
 
-        protected override void OnMouseClick(DataGridViewCellMouseEventArgs e)
+        /// <summary>
+        /// 表格的 ColumnHeaderMouseClick 转来 (Mono 不把表头点击交给表头单元格)
+        /// </summary>
+        internal void OnClickHeader(DataGridViewCellMouseEventArgs e)
         {
-            base.OnMouseClick(e);
-
             // Each click opens a new window, and earlier windows are not closed.
             DataGridBatchSelect form = new DataGridBatchSelect();
             form.TopMost = true;
