@@ -45,11 +45,21 @@ namespace AppUI.CtrlExt.DataGrid
         void DoSelect(bool val)
         {
             if (Grid == null || Grid.IsDisposed) return;
-            int from = (int)Math.Min(num_From.Value, num_To.Value);
-            int to = (int)Math.Max(num_From.Value, num_To.Value);
+            int from = (int)Math.Min(RowOf(num_From), RowOf(num_To));
+            int to = (int)Math.Max(RowOf(num_From), RowOf(num_To));
             Grid.EndEdit();
             Grid.BatchSelect(from - 1, to, val);
             Grid.InvalidateColumn(DataGridExtGrid.CheckIndex);
+        }
+
+        /// <summary>
+        /// 以框中文字为准: Mono 的 NumericUpDown 在程序设过值后会漏记下一次键入
+        /// </summary>
+        static decimal RowOf(NumericUpDown num)
+        {
+            decimal val;
+            if (!decimal.TryParse(num.Text, out val)) return num.Value;
+            return Math.Max(num.Minimum, Math.Min(num.Maximum, val));
         }
 
         private void btn_Select_Click(object sender, EventArgs e)
