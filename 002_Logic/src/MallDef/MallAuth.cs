@@ -26,9 +26,13 @@ namespace Logic.MallDef
             // 为创建的账户等待
             await selector.AwaitDrive();
 
-            // Fails unless the selector produced a successful result; the shop account comes from
-            // that result.
-            if (!selector.RetInfo) return false;
+            // Fails unless the selector produced a successful result, showing the gateway's error;
+            // the shop account comes from that result.
+            if (!selector.RetInfo)
+            {
+                AppBase.Displayer.Instance.MessageError(selector.RetInfo.Message);
+                return false;
+            }
             MallAuthInfo info = selector.RetInfo.Result;
             Mall mall = MallMgr.Instance.GetMall(info.MallAccount);
             if (mall == null)

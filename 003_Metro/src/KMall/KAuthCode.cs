@@ -34,8 +34,9 @@ namespace Metro.KMall
 
         private void btn_Open_Click(object sender, EventArgs e)
         {
-            // Opened like Mall.OpenLink, in the system default handler.
-            System.Diagnostics.Process.Start(ApiPool.GetApi(ApiId).AuthUrl);
+            // Opened in the program's own browser, which reaches the page the way LightHttp does; the
+            // user copies the code shown after choosing the shop.
+            Displayer.Instance.ShowBrowser(new AppBase.CefExt.CefBrowser(ApiPool.GetApi(ApiId).AuthUrl, false), false, true);
         }
 
         private async void btn_Confirm_Click(object sender, EventArgs e)
@@ -56,8 +57,8 @@ namespace Metro.KMall
                 Close();
                 return;
             }
+            // ExchangeCode has shown the gateway's error.
             btn_Confirm.Enabled = true;
-            Displayer.Instance.MessageError("授权失败, 请重新获取授权码");
         }
     }
 }
