@@ -31,6 +31,8 @@ namespace Logic.Touch
             FuncRetList<CostTemplate> methodApi = async delegate ()
             {
                 await task.AwaitDrive();
+                // A failed task has no list; its error (the gateway's) is the message.
+                if (!task.IsSuccess) return task.RetError;
                 return (TRetList<CostTemplate>)task.RetValue;
             };
 
