@@ -220,6 +220,7 @@ namespace Logic.Api
         protected override void OnCallFailed (string err_msg)
         {
             GLogger.Warning ("上传商品: " + err_msg);
+            PrevErr = err_msg;
             //NOTE 注意PDD接口返回错误的顺序
             if (err_msg.Contains ("设置限购"))
             {
