@@ -150,7 +150,8 @@ namespace MallServer
             {
                 string access = Get(p, "access_token");
                 if (access.Length == 0) throw new ApiError(10019, "access_token缺失", "该接口需要access_token");
-                if (!State.Tokens.TryGetValue(access, out token)) throw new ApiError(10019, "access_token无效", "access_token不存在或已失效");
+                token = TokenOf(access);
+                if (token == null) throw new ApiError(10019, "access_token无效", "access_token不存在或已失效");
                 if (token.ExpiresAt < Util.NowS) throw new ApiError(10019, "access_token已过期", "请重新授权");
                 if (token.ClientId != clientId) throw new ApiError(10019, "access_token无效", "access_token不属于该应用");
             }
@@ -193,6 +194,27 @@ namespace MallServer
 
         #region 方法
 
+        /// <summary>
+        /// An access token carries its shop and expiry, signed with the app secret, so the shops a
+        /// client stored stay authorised when this server restarts.
+        /// </summary>
+        private string TokenText(Shop shop, long expiresAt)
+        {
+            string body = shop.MallId + "." + expiresAt;
+            return body + "." + Util.Md5(Data.App.ClientSecret + "|" + body).ToLowerInvariant();
+        }
+
+        private Token TokenOf(string access)
+        {
+            if (State.Tokens.TryGetValue(access, out var token)) return token;
+            string[] parts = access.Split('.');
+            var shop = parts.Length == 3 ? Data.Shops.Find(s => s.MallId.ToString() == parts[0]) : null;
+            if (shop == null || !long.TryParse(parts[1], out long expiresAt) || TokenText(shop, expiresAt) != access) return null;
+            token = new Token { AccessToken = access, ClientId = Data.App.ClientId, Shop = shop, ExpiresAt = expiresAt };
+            State.Tokens[access] = token;
+            return token;
+        }
+
         private JObject TimeGet(Dictionary<string, string> p, Token t)
         {
             return Resp("time_get_response", new JObject { ["time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
@@ -206,13 +228,14 @@ namespace MallServer
             // A code is good once.
             State.Codes.Remove(code);
 
+            long expiresAt = Util.NowS + Data.Rules.TokenDays * 86400L;
             var token = new Token
             {
-                AccessToken = Util.RandHex(16).ToLowerInvariant(),
+                AccessToken = TokenText(auth.Shop, expiresAt),
                 RefreshToken = Util.RandHex(16).ToLowerInvariant(),
                 ClientId = auth.ClientId,
                 Shop = auth.Shop,
-                ExpiresAt = Util.NowS + Data.Rules.TokenDays * 86400L,
+                ExpiresAt = expiresAt,
                 RefreshExpiresAt = Util.NowS + Data.Rules.RefreshDays * 86400L,
             };
             State.Tokens[token.AccessToken] = token;
@@ -411,7 +434,8 @@ namespace MallServer
                 if (apiId != Data.App.ClientId) throw new ApiError(10001, "api_id不存在", "无效的api_id: " + apiId);
                 lock (State.Lock)
                 {
-                    if (!State.Tokens.TryGetValue(access, out var token) || token.ClientId != apiId)
+                    var token = TokenOf(access);
+                    if (token == null || token.ClientId != apiId)
                         throw new ApiError(10019, "access_token无效", "access不存在或已失效");
                     if (token.ExpiresAt < Util.NowS) throw new ApiError(10019, "access_token已过期", "请重新授权");
                     var shop = token.Shop;

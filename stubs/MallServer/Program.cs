@@ -9,7 +9,8 @@
 // Usage: mono MallServer.exe <port>   -> listens on http://127.0.0.1:<port>/
 // A request for https://HOST/PATH?Q arrives as http://127.0.0.1:<port>/HOST/PATH?Q (METRO_HOST_PROXY):
 // the first path segment is the original host. State (codes, tokens, sessions, uploaded images,
-// spec ids, goods) is kept in memory; every answer is computed from the request and data.json.
+// spec ids, goods) is kept in memory; access tokens carry their shop and expiry signed with the app secret,
+// so stored shops stay authorised across restarts. Every answer is computed from the request and data.json.
 using System;
 using System.Collections.Generic;
 using System.IO;
