@@ -156,13 +156,55 @@ namespace Base.MTask
     }
 
     /// <summary>
-    /// 以 TResult 为结果的任务
+    /// 自己报告成功或失败的任务: TaskResult, TaskRetInfo, TaskRetList 的共同部分
     /// </summary>
-    public class TaskResult : TaskBase
+    public abstract class TaskReport : TaskBase
     {
         public bool IsSuccess { get; private set; }
         public string RetError { get; private set; }
 
+        /// <summary>
+        /// 记下结果; 已被杀或已报告过时忽略, 返回 false
+        /// </summary>
+        protected bool Report(bool success, string msg)
+        {
+            if (IsKilled || reported)
+                return false;
+            IsSuccess = success;
+            if (!success)
+                RetError = msg ?? string.Empty;
+            reported = true;
+            return true;
+        }
+
+        protected void Fail(string msg = null)
+        {
+            Report(false, msg);
+        }
+
+        internal override string EndError
+        {
+            get
+            {
+                if (IsSuccess)
+                    return null;
+                if (RetError != null)
+                    return RetError;
+                return base.EndError ?? string.Empty;
+            }
+        }
+
+        internal override void OnCrash(string msg)
+        {
+            Fail(msg);
+        }
+    }
+
+    /// <summary>
+    /// 以 TResult 为结果的任务
+    /// </summary>
+    public class TaskResult : TaskReport
+    {
         /// <summary>
         /// 结束后非 null
         /// </summary>
@@ -170,123 +212,35 @@ namespace Base.MTask
 
         protected void Success()
         {
-            if (IsKilled || reported)
-                return;
-            IsSuccess = true;
-            reported = true;
-        }
-
-        protected void Fail(string msg = null)
-        {
-            if (IsKilled || reported)
-                return;
-            RetError = msg ?? string.Empty;
-            reported = true;
-        }
-
-        internal override string EndError
-        {
-            get
-            {
-                if (IsSuccess)
-                    return null;
-                if (RetError != null)
-                    return RetError;
-                return base.EndError ?? string.Empty;
-            }
-        }
-
-        internal override void OnCrash(string msg)
-        {
-            Fail(msg);
+            Report(true, null);
         }
     }
 
     /// <summary>
     /// 以单个值为结果的任务
     /// </summary>
-    public abstract class TaskRetInfo<T> : TaskBase
+    public abstract class TaskRetInfo<T> : TaskReport
     {
-        public bool IsSuccess { get; private set; }
-        public string RetError { get; private set; }
         public T RetValue { get; private set; }
 
         protected void Success(T value)
         {
-            if (IsKilled || reported)
-                return;
-            RetValue = value;
-            IsSuccess = true;
-            reported = true;
-        }
-
-        protected void Fail(string msg)
-        {
-            if (IsKilled || reported)
-                return;
-            RetError = msg ?? string.Empty;
-            reported = true;
-        }
-
-        internal override string EndError
-        {
-            get
-            {
-                if (IsSuccess)
-                    return null;
-                if (RetError != null)
-                    return RetError;
-                return base.EndError ?? string.Empty;
-            }
-        }
-
-        internal override void OnCrash(string msg)
-        {
-            Fail(msg);
+            if (Report(true, null))
+                RetValue = value;
         }
     }
 
     /// <summary>
     /// 以列表为结果的任务
     /// </summary>
-    public abstract class TaskRetList<T> : TaskBase
+    public abstract class TaskRetList<T> : TaskReport
     {
-        public bool IsSuccess { get; private set; }
-        public string RetError { get; private set; }
         public List<T> RetValue { get; private set; }
 
         protected void Success(List<T> list)
         {
-            if (IsKilled || reported)
-                return;
-            RetValue = list;
-            IsSuccess = true;
-            reported = true;
-        }
-
-        protected void Fail(string msg)
-        {
-            if (IsKilled || reported)
-                return;
-            RetError = msg ?? string.Empty;
-            reported = true;
-        }
-
-        internal override string EndError
-        {
-            get
-            {
-                if (IsSuccess)
-                    return null;
-                if (RetError != null)
-                    return RetError;
-                return base.EndError ?? string.Empty;
-            }
-        }
-
-        internal override void OnCrash(string msg)
-        {
-            Fail(msg);
+            if (Report(true, null))
+                RetValue = list;
         }
     }
 
