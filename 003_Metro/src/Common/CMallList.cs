@@ -154,14 +154,6 @@ namespace Metro.Common
             {
                 components.Dispose();
             }
-            if (disposing)
-            {
-                // The Mall events are static: a closed list stops following the shops.
-                Mall.OnAddMall -= AttachMall;
-                Mall.OnMallChanged -= AttachMall;
-                Mall.OnDeleteMall -= OnDeleteMall;
-                Mall.OnUploadChanged -= AttachMall;
-            }
             base.Dispose(disposing);
         }
 
