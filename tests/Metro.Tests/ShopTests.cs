@@ -124,13 +124,14 @@ namespace Metro.Tests
         }
 
         [Fact]
-        public void DeleteMall_RemovesTickedShopFromListAndDatabase_NothingTickedDoesNothing()
+        public void DeleteMall_RemovesEveryTickedShopFromListAndDatabase_NothingTickedDoesNothing()
         {
             TestHost.RunUi(async () =>
             {
                 var mall = await TestHost.AddShop("beiou_home");
+                var other = await TestHost.AddShop("lvye2024");
                 // The template chosen after the add would otherwise bring a deleted shop's row back.
-                await TestHost.Until(() => mall.CostTmplId != null);
+                await TestHost.Until(() => mall.CostTmplId != null && other.CostTmplId != null);
                 var dg = MallList.dg_List;
                 var delete = TestHost.Field<ToolStripButton>(MallList, "tsb_DeleteMall");
                 var rows = dg.Rows.Cast<DataGridViewRow>().ToList();
@@ -144,6 +145,7 @@ namespace Metro.Tests
                     Assert.Contains(mall, MallMgr.Instance.AllMalls);
 
                     DataGridExtGrid.GetRow(dg, mall).Cells[DataGridExtGrid.CheckIndex].Value = true;
+                    DataGridExtGrid.GetRow(dg, other).Cells[DataGridExtGrid.CheckIndex].Value = true;
                     delete.PerformClick();
                     await TestHost.Until(() => Application.OpenForms.OfType<KMessageBoxOkCancel>().Any());
                     var box = Application.OpenForms.OfType<KMessageBoxOkCancel>().Single();
@@ -151,6 +153,9 @@ namespace Metro.Tests
                     await TestHost.Until(() => !MallMgr.Instance.AllMalls.Contains(mall));
                     Assert.Null(DataGridExtGrid.GetRow(dg, mall));
                     Assert.Null(Stored("beiou_home", "account"));
+                    Assert.DoesNotContain(other, MallMgr.Instance.AllMalls);
+                    Assert.Null(DataGridExtGrid.GetRow(dg, other));
+                    Assert.Null(Stored("lvye2024", "account"));
                 }
                 finally
                 {

@@ -12,7 +12,7 @@ namespace Metro.Tests
     public class StartTests
     {
         [Fact]
-        public void Start_LobbyHostsUploadScreen_AndSavedSettingsLoadAgain()
+        public void Start_LobbyHostsUploadScreen_SavedSettingsLoadAgain_ClosedScreenLeavesShopEvents()
         {
             TestHost.RunUi(async () =>
             {
@@ -33,9 +33,10 @@ namespace Metro.Tests
                 fresh.Show();
                 Assert.Equal("新款", TestHost.Field<TextBoxString>(fresh, "txt_TitlePrefix").Text);
                 Assert.Equal(2, TestHost.Field<ComboBox>(fresh, "cbo_PostageProc").SelectedIndex);
-                // Hidden, not closed: its shop list stays subscribed to the static shop events for the run.
-                fresh.Hide();
-                await System.Threading.Tasks.Task.Yield();
+                // Closed: its shop list leaves the static shop events, so later shop changes reach only live lists.
+                fresh.Close();
+                var mall = await TestHost.AddShop("lvye2024");
+                mall.SetRemarks(mall.Remarks);
             });
         }
     }

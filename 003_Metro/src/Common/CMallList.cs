@@ -41,7 +41,7 @@ namespace Metro.Common
 
         /// <summary>
         /// Shops already loaded are added first, then the static Mall events keep the grid in step
-        /// with later adds, changes and deletions.
+        /// with later adds, changes and deletions until the list is disposed.
         /// </summary>
         private void KMallList_Load(object sender, EventArgs e)
         {
@@ -140,7 +140,8 @@ namespace Metro.Common
             if (malls_sel.Count == 0) return;
             bool isOk = await Displayer.Instance.MessageBoxOkCancel("提醒", $"确定要删除所选店铺吗?");
             if (!isOk) return;
-            MallMgr.Instance.DeleteMall(malls_sel[0]);
+            foreach (var mall in malls_sel)
+                MallMgr.Instance.DeleteMall(mall);
         }
 
         private void tsb_AddMall_Click(object sender, EventArgs e)
@@ -153,6 +154,14 @@ namespace Metro.Common
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                // The Mall events are static: a closed list stops following the shops.
+                Mall.OnAddMall -= AttachMall;
+                Mall.OnMallChanged -= AttachMall;
+                Mall.OnDeleteMall -= OnDeleteMall;
+                Mall.OnUploadChanged -= AttachMall;
             }
             base.Dispose(disposing);
         }
