@@ -97,7 +97,8 @@ namespace AppUI
         private void OnSwitchUser(AppBase.PlatUserDef.PlatUser user)
         {
             // The command shows the name of the active user and keeps that user in Tag for
-            // OnLoginState.
+            // OnLoginState; a platform without a command is left alone.
+            if (!Commands.ContainsKey(user.Plat)) return;
             Commands[user.Plat].Text = user.DisplayName;
             Commands[user.Plat].Tag = user;
             this.Invalidate();
@@ -105,8 +106,8 @@ namespace AppUI
         private void OnLoginState(AppBase.PlatUserDef.PlatUser user)
         {
             // Only the active user's login state recolors the command; other users of the same
-            // platform are ignored.
-            if (user != Commands[user.Plat].Tag) return;
+            // platform, and platforms without a command, are ignored.
+            if (!Commands.ContainsKey(user.Plat) || user != Commands[user.Plat].Tag) return;
             if (user.IsLogin)
                 Commands[user.Plat].Color = null;
             else
