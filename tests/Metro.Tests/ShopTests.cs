@@ -17,6 +17,7 @@ using Logic.Common;
 using Logic.MallDef;
 using Logic.Touch;
 using MaterialSkin.Controls;
+using Newtonsoft.Json.Linq;
 using Metro.Common;
 using Metro.KMall;
 using Xunit;
@@ -229,6 +230,24 @@ namespace Metro.Tests
             });
         }
 
+        /// <summary>A call that the gateway answers "not launched" each time, counting its attempts.</summary>
+        class NotLaunchedCall : ApiTask<JObject>
+        {
+            public int Calls;
+            protected override void DoCall()
+            {
+                if (++Calls < 5) OnCallFinished("接口未提交上线");
+            }
+            protected override void OnCallSucceed(JObject j_obj) { }
+        }
+
+        /// <summary>True when the task ends within the time (the gateway calls answer in far less).</summary>
+        static async Task<bool> Ends(Base.MTask.TaskBase task)
+        {
+            var drive = task.AwaitDrive();
+            return await Task.WhenAny(drive, Task.Delay(10000)) == drive;
+        }
+
         [Fact]
         public void GatewayCalls_RefusalsBecomeTheErrorText_PagesAndMissingRepliesFail()
         {
@@ -247,14 +266,27 @@ namespace Metro.Tests
                 Assert.False(ret.Success);
                 Assert.Equal("access_token无效: access_token不存在或已失效", ret.Message);
 
+                // "Not launched" is retried only within TryTime (0 by default): one attempt, then the error.
+                var notLaunched = new NotLaunchedCall();
+                Assert.True(await Ends(notLaunched));
+                Assert.Equal(1, notLaunched.Calls);
+                Assert.Equal("接口未提交上线", notLaunched.RetError);
+
                 // The gateway's address answered by a page (the backend's home page), then by nothing (404).
                 string proxy = Environment.GetEnvironmentVariable("METRO_HOST_PROXY");
                 try
                 {
+                    // The shop-info post of 添加店铺 fails the same way, and its task ends.
+                    var info = new ApiQueryMallInfo { Mall = stranger, ApiId = EApiId.Item };
                     Environment.SetEnvironmentVariable("METRO_HOST_PROXY", proxy + "/mms.pinduoduo.com");
                     Assert.Equal("调用失败: 返回值非JSON", (await api.CallMethod("pdd.time.get")).Message);
+                    Assert.True(await Ends(info));
+                    Assert.Equal("调用失败: 返回值非JSON", info.RetError);
                     Environment.SetEnvironmentVariable("METRO_HOST_PROXY", proxy + "/nohost.example");
                     Assert.Equal("调用失败: 无返回值", (await api.CallMethod("pdd.time.get")).Message);
+                    info = new ApiQueryMallInfo { Mall = stranger, ApiId = EApiId.Item };
+                    Assert.True(await Ends(info));
+                    Assert.Equal("调用失败: 无返回值", info.RetError);
                 }
                 finally
                 {

@@ -32,8 +32,17 @@ namespace Logic.Api
             string url = "https://mallinfo.example/getMallInfo.php";
             var http = new LightHttp(url);
             string http_value = await http.DoPostForm(param);
-            JObject j_obj = JObject.Parse(http_value);
-            OnCallFinished(j_obj);
+            TRetInfo<JObject> ret;
+            try
+            {
+                ret = string.IsNullOrEmpty(http_value) ? "调用失败: 无返回值" : JObject.Parse(http_value);
+            }
+            catch (Exception ex)
+            {
+                GLogger.Exception(ex.ToString());
+                ret = "调用失败: 返回值非JSON";
+            }
+            OnCallFinished(ret);
         }
 
         protected override void OnCallSucceed(JObject j_obj)

@@ -70,9 +70,8 @@ namespace Logic.Api
             {
                 string err_msg = ret.Message;
                 GLogger.Debug(Method + ": " + err_msg);
-                // This error is retried at once, with no delay and no limit on the number of
-                // attempts.
-                if (err_msg.Contains("未提交上线"))
+                // This error is retried at once, with no delay, while attempts stay under TryTime.
+                if (err_msg.Contains("未提交上线") && CalledTime < TryTime)
                 {
                     DoCall();
                     return;

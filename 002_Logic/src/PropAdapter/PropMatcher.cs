@@ -124,6 +124,8 @@ namespace Logic.PropAdapter
                     var retFill = await FillProps(retRequest.Result);
                     if (!retFill.Success)
                     {
+                        // A killed child stops with no property to name; its result is handed up.
+                        if (IsKilled) return retFill;
                         UpList.Remove(up);
                         GLogger.Warning("属性填充失败: " + prop.Name + " -> 子必填属性 " + retFill.Result.Name + " 填充失败");
                         return new TRetInfo<PropTemplate>(false, "子必填属性 " + retFill.Result.Name + " 填充失败", prop);
