@@ -170,6 +170,7 @@ namespace Metro.Tests
                 param.TitleRejectWords = new[] { "2024" };
                 param.PriceMulti = 1;
                 param.PriceAddMin = 1;
+                param.PriceAddMax = 1;
                 param.PriceIntPart = true;
                 param.MinStockToZero = 60;
                 Assert.Null(await task.TranslateItem());

@@ -189,9 +189,10 @@ namespace Logic.ItemUpload
             task.OnProgress += OnProgress;
             await task.AwaitDrive( Uploader.AnalyzePool );
             var RetInfo = task.RetItem;
-            // A null result returns null, so the chain moves on with SrcItem unset.
+            // An analysis that ends without a result fails the step, so no later step runs without
+            // SrcItem.
             if ( RetInfo == null ) {
-                return null;
+                return $"分析{UploadInfo.SrcBrief}无结果";
             }
             if ( !RetInfo.Success ) {
                 return RetInfo.Message;
@@ -294,9 +295,8 @@ namespace Logic.ItemUpload
 
             foreach ( var sku in DestItem.SkuProducts ) {
                 float price = PriceTool.PriceMulti( sku.Price, UploadParam.PriceMulti );
-                // The min value is passed as both bounds of the random add, so the amount added is
-                // always PriceAddMin.
-                price = PriceTool.PriceAddRand( price, UploadParam.PriceAddMin, UploadParam.PriceAddMin );
+                // A random amount between PriceAddMin and PriceAddMax is added.
+                price = PriceTool.PriceAddRand( price, UploadParam.PriceAddMin, UploadParam.PriceAddMax );
                 // The markup is capped at 8% over the source price; e.g. a source price of 10 with
                 // a result of 11 becomes 10.8. Postage is added only after this cap.
                 if ( ( price / sku.Price ) > 1.08 )
@@ -522,15 +522,15 @@ namespace Logic.ItemUpload
             if ( UploadParam.FilterGalleryCount && DestItem.Gallerys.Count < UploadParam.MinGalleryCount ) {
                 return $"主图数量不足{UploadParam.MinGalleryCount}张";
             }
-            // Only the last 10 gallery and 20 detail images are kept; extra ones are released from
-            // the front.
+            // Only the first 10 gallery and 20 detail images are kept, so the main picture stays;
+            // extra ones are released from the end.
             while ( DestItem.Gallerys.Count > 10 ) {
-                DestItem.Gallerys[0].Release();
-                DestItem.Gallerys.RemoveAt( 0 );
+                DestItem.Gallerys[10].Release();
+                DestItem.Gallerys.RemoveAt( 10 );
             }
             while ( DestItem.Details.Count > 20 ) {
-                DestItem.Details[0].Release();
-                DestItem.Details.RemoveAt( 0 );
+                DestItem.Details[20].Release();
+                DestItem.Details.RemoveAt( 20 );
             }
             // Empty details and SKUs without an image fall back to the first gallery image, which
             // the check above makes sure exists.

@@ -185,9 +185,9 @@ namespace Logic.MallDef
             {
                 return true;
             }
-            // 掩码匹配
+            // 掩码匹配: the first 3 and the last 4 characters are shown, e.g. 138****5678
             else if (info.mobile != null && Account != null && info.mobile.Length >= 8 && Account.Length >= 8
-                && info.mobile.Substring(8) == Account.Substring(8))
+                && info.mobile.Substring(0, 3) == Account.Substring(0, 3) && info.mobile.Substring(7) == Account.Substring(7))
             {
                 return true;
             }

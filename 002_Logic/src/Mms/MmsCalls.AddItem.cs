@@ -88,6 +88,7 @@ namespace Logic.Mms
             string prog = $"正在编辑商品: sku数量 {DestItem.SkuProducts.Count}";
             if (PrevErr.IsNotEmpty())
                 prog += " -> " + PrevErr;
+            OnProgress?.Invoke(prog);
 
             Dictionary<string, object> param = new Dictionary<string, object>();
             param.Add("goods_commit_id", DestItem.CommitId);
@@ -254,6 +255,7 @@ namespace Logic.Mms
         private void ProcessError(string err_msg)
         {
             GLogger.Warning("上传商品: " + err_msg);
+            PrevErr = err_msg;
 
             if (err_msg.Contains("设置限购"))
             {

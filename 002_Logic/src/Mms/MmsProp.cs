@@ -32,13 +32,11 @@ namespace Logic.Mms
         {
             PropTemplate propTmpl = new PropTemplate();
             propTmpl.Pid = j_unit["id"].Value<long>();
-            // Name is read from name_alias, the same field as NameAlias, so the two always hold
-            // the same text.
-            propTmpl.Name = j_unit["name_alias"].Value<string>();
+            propTmpl.Name = j_unit["name"].Value<string>();
             propTmpl.NameAlias = j_unit["name_alias"].Value<string>();
             propTmpl.IsRequired = j_unit["required"].Value<bool>();
-            // control_type is optional and falls back to 0, while id, name_alias, required and
-            // value_type are indexed directly and throw when absent.
+            // control_type is optional and falls back to 0, while id, name, name_alias, required
+            // and value_type are indexed directly and throw when absent.
             propTmpl.CtrlType = (ECtrlType)j_unit.GetValue("control_type", 0);
             propTmpl.ValueType = (EValueType)j_unit["value_type"].Value<int>();
             string value_unit = j_unit.GetValue("value_unit", null as string);

@@ -114,7 +114,7 @@ namespace Logic.PropAdapter
                         vals = value.Split(new char[] { ' ' });
                         value = vals[0];
                         var t = StringTool.RegexExtract(value, @"(?<u>[0-9].+$)");
-                        var mat = value.Replace(t, "");
+                        var mat = StringTool.ReplaceString(value, "", t);
                         if (!string.IsNullOrEmpty(t))
                         {
                             attrs["材质"] = mat;

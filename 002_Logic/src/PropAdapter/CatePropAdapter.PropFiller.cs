@@ -280,7 +280,7 @@ namespace Logic.PropAdapter
                 {
                     if (stdUnit.ToLower() == pair.Key.ToLower())
                     {
-                        standUnit = pair.Key;
+                        standUnit = stdUnit;
                         standMulti = pair.Value;
                         found = true;
                         break;
