@@ -35,7 +35,7 @@ case "${1:-}" in
     start)
         install_packages
         build
-        if [ ! -f 003_Metro/bin/Debug/net48/Metro.exe ]; then
+        if [ ! -f Metro/bin/Debug/net48/Metro.exe ]; then
             echo "Metro.exe is not built yet"
             exit 1
         fi
@@ -45,9 +45,9 @@ case "${1:-}" in
         trap 'kill $server 2>/dev/null || true' EXIT
         export METRO_HOST_PROXY="http://127.0.0.1:$port"
         if [ -n "${DISPLAY:-}" ]; then
-            mono 003_Metro/bin/Debug/net48/Metro.exe
+            mono Metro/bin/Debug/net48/Metro.exe
         else
-            xvfb-run -a mono 003_Metro/bin/Debug/net48/Metro.exe
+            xvfb-run -a mono Metro/bin/Debug/net48/Metro.exe
         fi
         ;;
     *)
