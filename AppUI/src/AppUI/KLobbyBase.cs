@@ -32,7 +32,7 @@ namespace AppUI
         private void KLobbyBase_Load(object sender, EventArgs e)
         {
             if (DesignMode) return;
-            AppUI.Common.KTool.CenterForm(this, 1400, 900);
+            KTool.CenterForm(this, 1400, 900);
         }
 
         #region 平台用户
@@ -49,10 +49,10 @@ namespace AppUI
             Menus[EPlat.Ali1688] = this.menu_1688User;
             Menus[EPlat.Duo] = this.menu_DuoUser;
             Menus[EPlat.Ali] = this.menu_AliUser;
-            foreach (var kl in PlatUserExt.UserMgrs)
+            foreach (var pair in PlatUserExt.UserMgrs)
             {
-                var plat = kl.Key;
-                var mgr = kl.Value;
+                var plat = pair.Key;
+                var mgr = pair.Value;
 
                 // Only Tao gets a command and menu items, so Commands holds a key only for Tao.
                 if (plat != EPlat.Taobao)

@@ -140,7 +140,7 @@ namespace AppUI.Common
         /// <summary>
         /// 回车搜索文字类目
         /// </summary>
-        async void OnEnterTitle(TextBoxString text)
+        async void OnEnterTitle(TextBoxString textBox)
         {
             if (AnalyzeMethod == null) return;
 

@@ -27,13 +27,13 @@ namespace AppUI.CtrlExt.DataGrid
                 onClick?.Invoke(dg, cell);
             };
         }
-        public static void RegisterDoubleClickCell(this DataGridView dg, Action<DataGridView, DataGridViewCell> onClick)
+        public static void RegisterDoubleClickCell(this DataGridView dg, Action<DataGridView, DataGridViewCell> onDoubleClick)
         {
             dg.CellDoubleClick += (s, e) =>
             {
                 if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
                 var cell = dg[e.ColumnIndex, e.RowIndex];
-                onClick?.Invoke(dg, cell);
+                onDoubleClick?.Invoke(dg, cell);
             };
         }
         public static void RegisterMouseEnter(this DataGridView dg, Action<DataGridView, DataGridViewCell> onMouseEnter)

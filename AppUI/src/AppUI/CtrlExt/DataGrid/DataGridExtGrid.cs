@@ -48,10 +48,9 @@ namespace AppUI.CtrlExt.DataGrid
         }
         public static void EnableDoubleBuffer(this DataGridView dgv)
         {
-            Type dgvType = dgv.GetType();
             // DoubleBuffered is a protected property, so it can only be set through reflection. It
             // reduces flicker when many rows repaint.
-            PropertyInfo pi = dgvType.GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic);
+            PropertyInfo pi = dgv.GetType().GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic);
             pi.SetValue(dgv, true, null);
         }
         public static void BindTsbButtons(this DataGridView dgv, ToolStripButton remove = null, ToolStripButton clean = null, ToolStripButton export = null, string fileName = null)
@@ -78,7 +77,7 @@ namespace AppUI.CtrlExt.DataGrid
         {
             if (clean == null) return;
             // Clear raises RowsRemoved, so bound titles fall back to their bare text.
-            clean.Click += async (s, e) =>
+            clean.Click += (s, e) =>
             {
                 dgv.Rows.Clear();
             };

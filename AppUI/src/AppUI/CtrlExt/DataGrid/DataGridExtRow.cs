@@ -54,8 +54,7 @@ namespace AppUI.CtrlExt.DataGrid
             DataGridViewCell checkbox = row.Cells[DataGridExtGrid.CheckIndex];
             // EditedFormattedValue includes a checkbox edit that has not been committed yet, so a
             // click is seen right away.
-            bool selected = System.Convert.ToBoolean(checkbox.EditedFormattedValue);
-            return selected;
+            return System.Convert.ToBoolean(checkbox.EditedFormattedValue);
         }
 
         /// <summary>
