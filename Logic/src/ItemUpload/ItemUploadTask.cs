@@ -21,15 +21,15 @@ namespace Logic.ItemUpload
     /// Drives one listing from source analysis to publication as a fixed chain of steps; each step
     /// returns null to continue or a message that ends the task as failed.
     /// </summary>
-    public class ItemUploadTask : Base.MTask.TaskBase
+    public class ItemUploadTask : TaskBase
     {
         public ETouchMode TouchMode = ETouchMode.ApiOnly;
         public ItemUploader Uploader;
         public UploadInfo UploadInfo;
         public ItemUploadParam UploadParam;
 
-        AppBase.PlatItemDef.PlatItem SrcItem;
-        AppBase.PlatItemDef.PlatItem DestItem;
+        PlatItem SrcItem;
+        PlatItem DestItem;
         MallDef.Mall DestMall;
         List<PropUpload> UpPropList;
 
@@ -188,39 +188,39 @@ namespace Logic.ItemUpload
             }
             task.OnProgress += OnProgress;
             await task.AwaitDrive( Uploader.AnalyzePool );
-            var RetInfo = task.RetItem;
+            var retInfo = task.RetItem;
             // An analysis that ends without a result fails the step, so no later step runs without
             // SrcItem.
-            if ( RetInfo == null ) {
+            if ( retInfo == null ) {
                 return $"分析{UploadInfo.SrcBrief}无结果";
             }
-            if ( !RetInfo.Success ) {
-                return RetInfo.Message;
+            if ( !retInfo.Success ) {
+                return retInfo.Message;
             }
-            SrcItem = RetInfo.Result;
+            SrcItem = retInfo.Result;
             if ( !SrcItem.IsOnSale ) {
-                return $"商品已下架或库存为0";
+                return "商品已下架或库存为0";
             }
             // A max price of 0 means the price was read wrongly, and every later price calculation
             // would be based on it.
             if ( SrcItem.MaxPrice == 0 ) {
-                return $"价格取错为0";
+                return "价格取错为0";
             }
             if ( SrcItem.Postage > UploadParam.MaxPostage ) {
                 return $"邮费超过{UploadParam.MaxPostage}元";
             }
             if ( UploadParam.PostageProc == EPostageProc.Filter ) {
                 if ( SrcItem.Postage > 0 )
-                    return $"商品不包邮";
+                    return "商品不包邮";
             }
             if ( UploadParam.SendTimeProc == ESendTimeProc.RejectExceed2Days ) {
                 // DeliveryTime is in hours, so 48 and 72 are 2 and 3 days.
                 if ( SrcItem.DeliveryTime >= 48 )
-                    return $"超过2天发货";
+                    return "超过2天发货";
             }
             if ( UploadParam.SendTimeProc == ESendTimeProc.RejectExceed3Days ) {
                 if ( SrcItem.DeliveryTime >= 72 )
-                    return $"超过3天发货";
+                    return "超过3天发货";
             }
             return null;
         }
@@ -291,7 +291,7 @@ namespace Logic.ItemUpload
             if ( DestItem.SkuProducts.Count > Define.MaxSkuCount )
                 DestItem.RejectTooMuchOptions( Define.MaxSkuCount );
             if ( DestItem.OnSaleSkuCount == 0 )
-                return $"所有的SKU均被剔除";
+                return "所有的SKU均被剔除";
 
             foreach ( var sku in DestItem.SkuProducts ) {
                 float price = PriceTool.PriceMulti( sku.Price, UploadParam.PriceMulti );

@@ -141,7 +141,7 @@ namespace Logic.ItemUpload
             await Interrupt();
             await AnalyzePool.Interrupt();
 
-            ((NetImagePool)ImagePool).UnloadAll();
+            ImagePool.UnloadAll();
 
             GLogger.Info("停止成功");
         }

@@ -53,7 +53,7 @@ namespace Logic.Mms
         private void DelayDoAdd()
         {
             // Retries reuse the same draft CommitId after a one second delay driven by DoBreathe.
-            Timer.DelayDo(DoAddPipe, 1 * 1000, null);
+            Timer.DelayDo(DoAddPipe, 1000);
         }
 
         // 添加, 编辑和提交
@@ -153,27 +153,27 @@ namespace Logic.Mms
             List<Dictionary<string, object>> goods_properties = new List<Dictionary<string, object>>();
             foreach (var up in UpPropList)
             {
-                Dictionary<string, object> dic = new Dictionary<string, object>();
-                dic["template_pid"] = up.Template.Pid;
+                Dictionary<string, object> propEntry = new Dictionary<string, object>();
+                propEntry["template_pid"] = up.Template.Pid;
                 // A chosen option wins over text; two values are joined as "a,b"; a property with
                 // neither is sent with only its pid.
                 if (up.OptionVid > 0)
                 {
-                    dic["vid"] = up.OptionVid;
+                    propEntry["vid"] = up.OptionVid;
                 }
                 else if (!string.IsNullOrEmpty(up.Value) && !string.IsNullOrEmpty(up.Value2))
                 {
-                    dic["value"] = up.Value + "," + up.Value2;
+                    propEntry["value"] = up.Value + "," + up.Value2;
                 }
                 else if (!string.IsNullOrEmpty(up.Value))
                 {
-                    dic["value"] = up.Value;
+                    propEntry["value"] = up.Value;
                 }
                 if (!string.IsNullOrEmpty(up.ValueUnit))
                 {
-                    dic["value_unit"] = up.ValueUnit;
+                    propEntry["value_unit"] = up.ValueUnit;
                 }
-                goods_properties.Add(dic);
+                goods_properties.Add(propEntry);
             }
             param.Add("goods_properties", goods_properties);
 
@@ -203,12 +203,12 @@ namespace Logic.Mms
                 List<object> spec = new List<object>();
                 foreach (var option in sku.HookedOptions)
                 {
-                    Dictionary<string, object> small = new Dictionary<string, object>();
-                    small.Add("parent_id", option.HookedModel.ID);
-                    small.Add("parent_name", option.HookedModel.Name);
-                    small.Add("spec_id", option.ID);
-                    small.Add("spec_name", option.Name);
-                    spec.Add(small);
+                    Dictionary<string, object> specEntry = new Dictionary<string, object>();
+                    specEntry.Add("parent_id", option.HookedModel.ID);
+                    specEntry.Add("parent_name", option.HookedModel.Name);
+                    specEntry.Add("spec_id", option.ID);
+                    specEntry.Add("spec_name", option.Name);
+                    spec.Add(specEntry);
                 }
                 skuParam.Add("spec", spec);
 
@@ -245,7 +245,7 @@ namespace Logic.Mms
         {
             if (DestItem.CommitId.IsEmpty()) return false;
             var ret = await MmsCalls.Mms_Delete_Commit(DestMall, DestItem.CommitId);
-            return (bool)ret;
+            return ret;
         }
 
         /// <summary>

@@ -134,7 +134,7 @@ namespace Logic.Mms
                 param.Add("cat_id", cateId);
                 param.Add("template_pid", propId);
                 param.Add("vid", optionId);
-                string url = $"https://mms.pinduoduo.com/draco-ms/mms/template/property/sub-property/v3";
+                string url = "https://mms.pinduoduo.com/draco-ms/mms/template/property/sub-property/v3";
                 // 请求子属性
                 TRetInfo<JObject> retInfo = await MmsHttp.DoHttpPost(mall, url, param);
                 if (!retInfo.Success) return $"查询子属性树{key}失败: {retInfo.Message}";
@@ -190,7 +190,7 @@ namespace Logic.Mms
                 param.Add("cat_id", cateId);
                 param.Add("template_pid", propId);
                 param.Add("value", value);
-                string url = $"https://mms.pinduoduo.com/draco-ms/mms/template/property/value/search";
+                string url = "https://mms.pinduoduo.com/draco-ms/mms/template/property/value/search";
                 // 请求子属性
                 TRetInfo<JObject> retInfo = await MmsHttp.DoHttpPost(mall, url, param);
                 if (!retInfo.Success) return "搜索属性值失败: " + retInfo.Message;

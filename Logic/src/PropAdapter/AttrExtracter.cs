@@ -28,18 +28,18 @@ namespace Logic.PropAdapter
         {
             #region Load Json
 
-            var FilePath = UtilFolder.Config + "/prop_default_value.json";
-            PropDefaultValue = JsonExt.LoadFile<Dictionary<string, string>>(FilePath);
+            var filePath = UtilFolder.Config + "/prop_default_value.json";
+            PropDefaultValue = JsonExt.LoadFile<Dictionary<string, string>>(filePath);
 
-            FilePath = UtilFolder.Config + "/prop_name_alias.json";
-            var dict = JsonExt.LoadFile<Dictionary<string, string>>(FilePath);
+            filePath = UtilFolder.Config + "/prop_name_alias.json";
+            var dict = JsonExt.LoadFile<Dictionary<string, string>>(filePath);
             foreach (var item in dict)
             {
                 // Each alias entry is a "|"-separated list, for example "颜色|色彩 | 色系" gives three
                 // trimmed names.
-                var tmp = item.Value.Split(new char[] { '|' });
+                var parts = item.Value.Split(new char[] { '|' });
                 var alias = new List<string>();
-                foreach (var it in tmp) alias.Add(it.Trim());
+                foreach (var it in parts) alias.Add(it.Trim());
                 PropNameAlias[item.Key] = alias;
             }
 
@@ -113,12 +113,12 @@ namespace Logic.PropAdapter
                         // 材质=棉 and 成分=95%. Nothing is added when that token contains no digit.
                         vals = value.Split(new char[] { ' ' });
                         value = vals[0];
-                        var t = StringTool.RegexExtract(value, @"(?<u>[0-9].+$)");
-                        var mat = StringTool.ReplaceString(value, "", t);
-                        if (!string.IsNullOrEmpty(t))
+                        var composition = StringTool.RegexExtract(value, @"(?<u>[0-9].+$)");
+                        var material = StringTool.ReplaceString(value, "", composition);
+                        if (!string.IsNullOrEmpty(composition))
                         {
-                            attrs["材质"] = mat;
-                            attrs["成分"] = t;
+                            attrs["材质"] = material;
+                            attrs["成分"] = composition;
                         }
 
                         #endregion

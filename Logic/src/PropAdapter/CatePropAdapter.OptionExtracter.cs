@@ -31,7 +31,7 @@ namespace Logic.PropAdapter
             // Each value in the alias file is a "|"-separated list keyed by the option text, e.g.
             // "a | b" becomes ["a", "b"] after trimming.
             string fileName = UtilFolder.Config + "/prop_option_value_alias.json";
-            var strDict = Base.JsonExt.LoadFile<Dictionary<string, string>>(fileName, false);
+            var strDict = JsonExt.LoadFile<Dictionary<string, string>>(fileName, false);
             foreach (var kv in strDict)
             {
                 var alias = kv.Value.Split('|');
@@ -66,8 +66,7 @@ namespace Logic.PropAdapter
 
             // 正常匹配
             value = PropOption.FormatValue(value);
-            PropOption option = null;
-            option = GetBasic(optionsAval, value);
+            var option = GetBasic(optionsAval, value);
             if (option != null)
                 return option;
             option = GetSpecial(optionsAval, value);

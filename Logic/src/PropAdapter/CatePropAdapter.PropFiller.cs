@@ -166,9 +166,9 @@ namespace Logic.PropAdapter
 
         public async Task<bool> DoFill_Optional(PropUpload up, string value)
         {
-            var extracer = new OptionExtracter(TargetProp, TargetItem,
+            var extracter = new OptionExtracter(TargetProp, TargetItem,
                                 UploadParam, FilledUpList, TargetMall);
-            var option = await extracer.GetOption(value);
+            var option = await extracter.GetOption(value);
             if (option == null)
                 return false;
             up.OptionVid = option.Vid;
@@ -208,7 +208,7 @@ namespace Logic.PropAdapter
             standUnit = string.Empty;
 
             // 单位相对于1000的倍率的定义
-            var unitMaltiDict = new Dictionary<string, float>()
+            var unitMultiDict = new Dictionary<string, float>()
             {
                 { "l", 1000 },
                 { "mL", 1 },
@@ -261,7 +261,7 @@ namespace Logic.PropAdapter
             // 如果上传的是0.0001 就是一个value的单位 * 标准系数，1 * 10
             // 最后的结果是就是 1000(标准系数) / 标准系数(单位系数)
             var valueMulti = 1f; // value的系数
-            foreach (var pair in unitMaltiDict)
+            foreach (var pair in unitMultiDict)
             {
                 if (pair.Key.ToLower() == strUnit.ToLower())
                 {
@@ -273,7 +273,7 @@ namespace Logic.PropAdapter
             standUnit = string.Empty;
             // The first unit in table order that the platform accepts becomes the target, even if
             // it measures a different quantity than the value's unit.
-            foreach (var pair in unitMaltiDict)
+            foreach (var pair in unitMultiDict)
             {
                 bool found = false;
                 foreach (var stdUnit in standUnitList)

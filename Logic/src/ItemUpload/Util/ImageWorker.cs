@@ -126,8 +126,8 @@ namespace Logic.ItemUpload.Util
 				};
 				AddTrackTask( task );
 			}
-			foreach ( var pc in DestItem.SkuProducts ) {
-				var img = pc.Image;
+			foreach ( var sku in DestItem.SkuProducts ) {
+				var img = sku.Image;
 				if ( img == null )
 					continue;
 				if ( !images.Add( img ) )
@@ -150,7 +150,7 @@ namespace Logic.ItemUpload.Util
 
 	public class ImageUploadTask : TaskResult
 	{
-		public Logic.MallDef.Mall DestMall;
+		public Mall DestMall;
 		public ItemImage Image;
 
 		public override bool IsUnruly => true;
@@ -175,7 +175,7 @@ namespace Logic.ItemUpload.Util
 
 	public class ImageUploadWorker : TaskTrackDepends
 	{
-		public Logic.MallDef.Mall DestMall;
+		public Mall DestMall;
 		public PlatItem DestItem;
 		public bool UseSrcLink;
 

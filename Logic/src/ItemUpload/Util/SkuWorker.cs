@@ -13,7 +13,7 @@ namespace Logic.ItemUpload.Util
     /// </summary>
     public class SkuOptionSetTask : TaskResult
     {
-        public MallDef.Mall DestMall;
+        public Mall DestMall;
         public SkuModel Model;
         public SkuOption Option;
 
