@@ -208,7 +208,7 @@ namespace MallServer
         {
             if (State.Tokens.TryGetValue(access, out var token)) return token;
             string[] parts = access.Split('.');
-            var shop = parts.Length == 3 ? Data.Shops.Find(s => s.MallId.ToString() == parts[0]) : null;
+            var shop = parts.Length == 3 ? Data.Shops.Find(s => s.MallId == parts[0]) : null;
             if (shop == null || !long.TryParse(parts[1], out long expiresAt) || TokenText(shop, expiresAt) != access) return null;
             token = new Token { AccessToken = access, ClientId = Data.App.ClientId, Shop = shop, ExpiresAt = expiresAt };
             State.Tokens[access] = token;

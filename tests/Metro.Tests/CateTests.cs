@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using AppBase.PlatCateDef;
 using AppUI.Common;
 using Logic.Common;
+using Logic.ItemUpload;
 using Logic.MallDef;
 using MaterialSkin.Controls;
 using Newtonsoft.Json.Linq;
@@ -97,7 +98,7 @@ namespace Metro.Tests
                 KChoseCate frm = null;
                 try
                 {
-                    method.SelectedIndex = 2; // 指定类目
+                    method.SelectedIndex = (int)ECateMethod.FixOne;
                     Assert.True(choseCate.Enabled);
                     upload.GetType().GetMethod("btn_ChoseCate_Click", Private).Invoke(upload, new object[] { choseCate, EventArgs.Empty });
                     frm = Application.OpenForms.OfType<KChoseCate>().Last();
@@ -133,7 +134,7 @@ namespace Metro.Tests
                     TestHost.Field<MaterialButton>(upload, "btn_SaveConfig").PerformClick();
                     var saved = JObject.Parse(File.ReadAllText(Path.Combine(TestHost.ConfigFolder, "ItemUploadParam_default.json")));
                     Assert.Equal("9304", (string)saved["FixCateId"]);
-                    Assert.Equal(2, (int)saved["CateMethod"]);
+                    Assert.Equal(ECateMethod.FixOne, (ECateMethod)(int)saved["CateMethod"]);
                 }
                 finally
                 {

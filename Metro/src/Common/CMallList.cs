@@ -43,7 +43,7 @@ namespace Metro.Common
         /// Shops already loaded are added first, then the static Mall events keep the grid in step
         /// with later adds, changes and deletions until the list is disposed.
         /// </summary>
-        private void KMallList_Load(object sender, EventArgs e)
+        private void CMallList_Load(object sender, EventArgs e)
         {
             DataGridExtGrid.InitializeDGV(dg_List, true, 25);
             DataGridExtEvent.RegisterOnClickContent(dg_List, OnClickContent);
@@ -121,8 +121,7 @@ namespace Metro.Common
 		protected virtual void OnClickContent(DataGridView dg, DataGridViewCell cell) 
 		{
 			var mall = (cell.OwningRow.Tag as Mall);
-			string dataName = cell.OwningColumn.DataPropertyName;
-			switch (dataName)
+			switch (cell.OwningColumn.DataPropertyName)
 			{
 				case("mall_name"):
 					mall.OpenMMS();
@@ -138,7 +137,7 @@ namespace Metro.Common
             var malls_sel = DataGridExtGrid.GetSelectedTags<Mall>(dg_List);
             // Nothing is selected, so no confirmation is asked.
             if (malls_sel.Count == 0) return;
-            bool isOk = await Displayer.Instance.MessageBoxOkCancel("提醒", $"确定要删除所选店铺吗?");
+            bool isOk = await Displayer.Instance.MessageBoxOkCancel("提醒", "确定要删除所选店铺吗?");
             if (!isOk) return;
             foreach (var mall in malls_sel)
                 MallMgr.Instance.DeleteMall(mall);
@@ -261,7 +260,7 @@ namespace Metro.Common
             Margin = new Padding(3, 4, 3, 4);
             Name = "CMallList";
             Size = new Size(376, 554);
-            Load += KMallList_Load;
+            Load += CMallList_Load;
             ((ISupportInitialize)dg_List).EndInit();
             toolStrip1.ResumeLayout(false);
             toolStrip1.PerformLayout();

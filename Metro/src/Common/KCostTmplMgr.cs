@@ -65,8 +65,7 @@ namespace Metro.Common
 			switch (cell.OwningColumn.DataPropertyName)
 			{
 				case "com_name":
-                    string link = $@"https://mms.pinduoduo.com/orders/order/carriage/detail?id={tmpl.Id}";
-                    TargetMall.OpenLink(link);
+                    TargetMall.OpenLink($"https://mms.pinduoduo.com/orders/order/carriage/detail?id={tmpl.Id}");
 					break;
 				case "com_edit":
 					// The chosen template is saved on the shop, then every row's label is redrawn
@@ -81,14 +80,12 @@ namespace Metro.Common
 		#region [=====Operation=====]
 		private void tsb_Mgr_Click(object sender, EventArgs e)
         {
-            string link = @"https://mms.pinduoduo.com/orders/order/carriage/list";
-            TargetMall.OpenLink(link);
+            TargetMall.OpenLink("https://mms.pinduoduo.com/orders/order/carriage/list");
 		}
 
 		private void tsb_Create_Click(object sender, EventArgs e)
         {
-            string link = @"https://mms.pinduoduo.com/orders/order/carriage/add";
-            TargetMall.OpenLink(link);
+            TargetMall.OpenLink("https://mms.pinduoduo.com/orders/order/carriage/add");
 		}
 
         private async void tsb_Refresh_Click(object sender, EventArgs e)
@@ -243,7 +240,7 @@ namespace Metro.Common
 			Font = new Font("微软雅黑", 9F, FontStyle.Regular, GraphicsUnit.Point, 134);
 			IsPopWindow = true;
 			Margin = new Padding(3, 4, 3, 4);
-			Name = "KFreightTmplMgr";
+			Name = "KCostTmplMgr";
 			Padding = new Padding(2, 26, 2, 2);
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterScreen;

@@ -161,10 +161,10 @@ namespace Metro.Common
         }
         public static Color AuthColor(this Logic.MallDef.Mall mall, Logic.Api.EApiFunc apiFunc)
         {
-            var ai = mall.GetAuthInfo(apiFunc);
+            var authInfo = mall.GetAuthInfo(apiFunc);
             // A missing auth record is shown the same as an expired one.
-            if (ai == null) return Color.Red;
-            return ai.IsExpired ? Color.Red : Color.Green;
+            if (authInfo == null) return Color.Red;
+            return authInfo.IsExpired ? Color.Red : Color.Green;
         }
 
         public static string UploadDisplay(this Logic.MallDef.Mall mall)

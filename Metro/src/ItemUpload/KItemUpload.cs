@@ -112,178 +112,178 @@ namespace Metro.ItemUpload
 
         void LoadConfig()
         {
-            ItemUploadParam m = CfgMulti<ItemUploadParam>.GetConfigOf(CfgName);
+            ItemUploadParam param = CfgMulti<ItemUploadParam>.GetConfigOf(CfgName);
 
             #region 通用
-            txt_ParalCount.IntValue = m.ParalCount;
-            txt_MaxCountPerMall.IntValue = m.LimitPerMall;
+            txt_ParalCount.IntValue = param.ParalCount;
+            txt_MaxCountPerMall.IntValue = param.LimitPerMall;
             // This assumes the combo already holds its items. KItemUpload_Load adds them before
             // calling LoadConfig, and that order must be kept or the index assignment has nothing
             // to select.
-            cbo_MallAllot.SelectedIndex = (int)m.MallAllot;
+            cbo_MallAllot.SelectedIndex = (int)param.MallAllot;
 
-            cb_IgnoreRepeat.Checked = m.IgnoreWithinDays;
-            txt_IgnoreRepeat.IntValue = m.WithinDaysCount;
+            cb_IgnoreRepeat.Checked = param.IgnoreWithinDays;
+            txt_IgnoreRepeat.IntValue = param.WithinDaysCount;
             #endregion
 
             #region 分析
-            cbo_Analyze_PDD.SetSelectedIndex((int)m.AnalyzeMethod_PinDD);
-            cbo_Analyze_TB.SetSelectedIndex((int)m.AnalyzeMethod_TaoBao);
-            cbo_Analyze_1688.SetSelectedIndex((int)m.AnalyzeMethod_1688);
+            cbo_Analyze_PDD.SetSelectedIndex((int)param.AnalyzeMethod_PinDD);
+            cbo_Analyze_TB.SetSelectedIndex((int)param.AnalyzeMethod_TaoBao);
+            cbo_Analyze_1688.SetSelectedIndex((int)param.AnalyzeMethod_1688);
             #endregion
 
             #region 标题
-            cb_UseCustomTitle.Checked = m.UseCustomTitle;
-            rich_TitleRejectWords.InnerLines = m.TitleRejectWords;
-            txt_TitlePrefix.Text = m.TitlePrefix;
-            cb_CutLongTitle.Checked = m.CutLongTitle;
-            txt_TitleMinLength.IntValue = m.TitleMinLength;
-            rich_TitleFilterWords.InnerLines = m.TitleFilterWords;
-            rich_DescIgnoreWords.InnerLines = m.DescIgnoreWords;
+            cb_UseCustomTitle.Checked = param.UseCustomTitle;
+            rich_TitleRejectWords.InnerLines = param.TitleRejectWords;
+            txt_TitlePrefix.Text = param.TitlePrefix;
+            cb_CutLongTitle.Checked = param.CutLongTitle;
+            txt_TitleMinLength.IntValue = param.TitleMinLength;
+            rich_TitleFilterWords.InnerLines = param.TitleFilterWords;
+            rich_DescIgnoreWords.InnerLines = param.DescIgnoreWords;
             #endregion
 
             #region 类目
-            cbo_CateMethod.SetSelectedIndex((int)m.CateMethod);
+            cbo_CateMethod.SetSelectedIndex((int)param.CateMethod);
 
             // The saved category id is resolved against the PinDDCateTree. If it is not found,
             // ChosedCate is null and the button text stays empty.
-            ChosedCate = PinDDCateTree.Instance.GetCate(m.FixCateId);
+            ChosedCate = PinDDCateTree.Instance.GetCate(param.FixCateId);
             btn_ChoseCate.Text = ChosedCate?.BriefPath;
 
-            cbo_BrandProc.SetSelectedIndex((int)m.BrandProc);
-            txt_CustomBrand.Text = m.CustomBrand;
-            cb_RandPropOption.Checked = m.RandPropOption;
-            cb_UseDefaultProp.Checked = m.UseDefaultProp;
+            cbo_BrandProc.SetSelectedIndex((int)param.BrandProc);
+            txt_CustomBrand.Text = param.CustomBrand;
+            cb_RandPropOption.Checked = param.RandPropOption;
+            cb_UseDefaultProp.Checked = param.UseDefaultProp;
             #endregion
 
             #region 规格
-            txt_PriceMulti.FloatValue = m.PriceMulti;
-            txt_PriceAddMax.FloatValue = m.PriceAddMax;
-            txt_PriceAddMin.FloatValue = m.PriceAddMin;
-            txt_SinglePriceAdd.FloatValue = m.SinglePriceAdd;
-            cb_PriceIntPart.Checked = m.PriceIntPart;
-            txt_MaxPostage.FloatValue = m.MaxPostage;
-            cbo_PostageProc.SetSelectedIndex((int)m.PostageProc);
-            txt_TwoPieceDiscount.IntValue = m.TwoPieceDiscount;
+            txt_PriceMulti.FloatValue = param.PriceMulti;
+            txt_PriceAddMax.FloatValue = param.PriceAddMax;
+            txt_PriceAddMin.FloatValue = param.PriceAddMin;
+            txt_SinglePriceAdd.FloatValue = param.SinglePriceAdd;
+            cb_PriceIntPart.Checked = param.PriceIntPart;
+            txt_MaxPostage.FloatValue = param.MaxPostage;
+            cbo_PostageProc.SetSelectedIndex((int)param.PostageProc);
+            txt_TwoPieceDiscount.IntValue = param.TwoPieceDiscount;
             
-            txt_MaxStockForSku.IntValue = m.MaxStockForSku;
-            txt_MinStockToZero.IntValue = m.MinStockToZero;
-            txt_BuyLimit.IntValue = m.BuyLimit;
-            txt_OrderLimit.IntValue = m.OrderLimit;
-            rich_SkuOptionFilterWords.InnerLines = m.SkuOptionFilterWords;
-            cb_DisableCheapSku.Checked = m.DisableCheapSku;
-            txt_CheapSkuPrice.FloatValue = m.CheapSkuPrice;
+            txt_MaxStockForSku.IntValue = param.MaxStockForSku;
+            txt_MinStockToZero.IntValue = param.MinStockToZero;
+            txt_BuyLimit.IntValue = param.BuyLimit;
+            txt_OrderLimit.IntValue = param.OrderLimit;
+            rich_SkuOptionFilterWords.InnerLines = param.SkuOptionFilterWords;
+            cb_DisableCheapSku.Checked = param.DisableCheapSku;
+            txt_CheapSkuPrice.FloatValue = param.CheapSkuPrice;
             #endregion
 
             #region 图片设置
-            cb_UseSrcPicLink.Checked = m.UseDirectPicLink;
-            cb_RemoveFirstGallery.Checked = m.RemoveFirstGallery;
-            cb_FillGallery.Checked = m.FillGalleryCountWithOther;
-            txt_FillGalleryCount.IntValue = m.FillGalleryCount;
-            cb_RandomGallery.Checked = m.RandGallerySequence;
-            cb_FilterGalleryCount.Checked = m.FilterGalleryCount;
-            txt_MinGalleryCount.IntValue = m.MinGalleryCount;
-            cb_RemoveFirstDetail.Checked = m.RemoveFirstDetail;
-            cb_RemoveLastDetail.Checked = m.RemoveLastDetail;
+            cb_UseSrcPicLink.Checked = param.UseDirectPicLink;
+            cb_RemoveFirstGallery.Checked = param.RemoveFirstGallery;
+            cb_FillGallery.Checked = param.FillGalleryCountWithOther;
+            txt_FillGalleryCount.IntValue = param.FillGalleryCount;
+            cb_RandomGallery.Checked = param.RandGallerySequence;
+            cb_FilterGalleryCount.Checked = param.FilterGalleryCount;
+            txt_MinGalleryCount.IntValue = param.MinGalleryCount;
+            cb_RemoveFirstDetail.Checked = param.RemoveFirstDetail;
+            cb_RemoveLastDetail.Checked = param.RemoveLastDetail;
             #endregion
 
             #region 其它设置
-            txt_GroupCount.IntValue = m.GroupCount;
-            cb_UploadToDrafts.Checked = m.UploadToDraft;
-            cb_FruitClaim.Checked = m.FruitClaim;
-            cb_PunishTen.Checked = m.PunishTen;
-            cb_RefundInWeek.Checked = m.RefundInWeek;
-            cb_Presale.Checked = m.IsPresale;
+            txt_GroupCount.IntValue = param.GroupCount;
+            cb_UploadToDrafts.Checked = param.UploadToDraft;
+            cb_FruitClaim.Checked = param.FruitClaim;
+            cb_PunishTen.Checked = param.PunishTen;
+            cb_RefundInWeek.Checked = param.RefundInWeek;
+            cb_Presale.Checked = param.IsPresale;
             // The presale date is stored as a timestamp in seconds and converted back here.
             // SaveConfig uses the matching ToTimeStamp_S.
-            dt_PreSale.Value = m.PresaleStamp.ToTime_S();
-            cbo_SendTimeProc.SelectedIndex = (int)m.SendTimeProc;
+            dt_PreSale.Value = param.PresaleStamp.ToTime_S();
+            cbo_SendTimeProc.SelectedIndex = (int)param.SendTimeProc;
             #endregion
         }
 
         void SaveConfig(bool tips = true)
         {
-            ItemUploadParam m = CfgMulti<ItemUploadParam>.GetConfigOf(CfgName);
+            ItemUploadParam param = CfgMulti<ItemUploadParam>.GetConfigOf(CfgName);
 
             #region 通用
-            m.ParalCount = txt_ParalCount.IntValue;
-            m.LimitPerMall = txt_MaxCountPerMall.IntValue;
+            param.ParalCount = txt_ParalCount.IntValue;
+            param.LimitPerMall = txt_MaxCountPerMall.IntValue;
             // The combo index is cast straight to the enum, so the items added in KItemUpload_Load
             // must stay in the same order as the EMallAllot members. The same applies to every
             // other combo cast in this method.
-            m.MallAllot = (EMallAllot)cbo_MallAllot.SelectedIndex;
+            param.MallAllot = (EMallAllot)cbo_MallAllot.SelectedIndex;
 
-            m.IgnoreWithinDays = cb_IgnoreRepeat.Checked;
-            m.WithinDaysCount = txt_IgnoreRepeat.IntValue;
+            param.IgnoreWithinDays = cb_IgnoreRepeat.Checked;
+            param.WithinDaysCount = txt_IgnoreRepeat.IntValue;
             #endregion
 
             #region 分析
-            m.AnalyzeMethod_PinDD = (EAnalyzeMethod_PinDD)cbo_Analyze_PDD.SelectedIndex;
-            m.AnalyzeMethod_TaoBao = (EAnalyzeMethod_TaoBao)cbo_Analyze_TB.SelectedIndex;
-            m.AnalyzeMethod_1688 = (EAnalyzeMethod_1688)cbo_Analyze_1688.SelectedIndex;
+            param.AnalyzeMethod_PinDD = (EAnalyzeMethod_PinDD)cbo_Analyze_PDD.SelectedIndex;
+            param.AnalyzeMethod_TaoBao = (EAnalyzeMethod_TaoBao)cbo_Analyze_TB.SelectedIndex;
+            param.AnalyzeMethod_1688 = (EAnalyzeMethod_1688)cbo_Analyze_1688.SelectedIndex;
             #endregion
 
             #region 标题
-            m.UseCustomTitle = cb_UseCustomTitle.Checked;
-            m.TitleRejectWords = rich_TitleRejectWords.InnerLines;
-            m.TitlePrefix = txt_TitlePrefix.Text;
-            m.CutLongTitle = cb_CutLongTitle.Checked;
-            m.TitleMinLength = txt_TitleMinLength.IntValue;
-            m.TitleFilterWords = rich_TitleFilterWords.InnerLines;
-            m.DescIgnoreWords = rich_DescIgnoreWords.InnerLines;
+            param.UseCustomTitle = cb_UseCustomTitle.Checked;
+            param.TitleRejectWords = rich_TitleRejectWords.InnerLines;
+            param.TitlePrefix = txt_TitlePrefix.Text;
+            param.CutLongTitle = cb_CutLongTitle.Checked;
+            param.TitleMinLength = txt_TitleMinLength.IntValue;
+            param.TitleFilterWords = rich_TitleFilterWords.InnerLines;
+            param.DescIgnoreWords = rich_DescIgnoreWords.InnerLines;
             #endregion
 
             #region 类目
-            m.CateMethod = (ECateMethod)cbo_CateMethod.SelectedIndex;
+            param.CateMethod = (ECateMethod)cbo_CateMethod.SelectedIndex;
             // This stays null when no fixed category has been chosen. LoadConfig then shows an
             // empty button text.
-            m.FixCateId = this.ChosedCate?.Id;
-            m.BrandProc = (EBrandProc)cbo_BrandProc.SelectedIndex;
-            m.CustomBrand = txt_CustomBrand.Text;
-            m.RandPropOption = cb_RandPropOption.Checked;
-            m.UseDefaultProp = cb_UseDefaultProp.Checked;
+            param.FixCateId = this.ChosedCate?.Id;
+            param.BrandProc = (EBrandProc)cbo_BrandProc.SelectedIndex;
+            param.CustomBrand = txt_CustomBrand.Text;
+            param.RandPropOption = cb_RandPropOption.Checked;
+            param.UseDefaultProp = cb_UseDefaultProp.Checked;
             #endregion
 
             #region 规格
-            m.PriceMulti = txt_PriceMulti.FloatValue;
-            m.PriceAddMax = txt_PriceAddMax.FloatValue;
-            m.PriceAddMin = txt_PriceAddMin.FloatValue;
-            m.SinglePriceAdd = txt_SinglePriceAdd.FloatValue;
-            m.PriceIntPart = cb_PriceIntPart.Checked;
-            m.MaxPostage = txt_MaxPostage.FloatValue;
-            m.PostageProc = (EPostageProc)cbo_PostageProc.SelectedIndex;
-            m.TwoPieceDiscount = txt_TwoPieceDiscount.IntValue;
+            param.PriceMulti = txt_PriceMulti.FloatValue;
+            param.PriceAddMax = txt_PriceAddMax.FloatValue;
+            param.PriceAddMin = txt_PriceAddMin.FloatValue;
+            param.SinglePriceAdd = txt_SinglePriceAdd.FloatValue;
+            param.PriceIntPart = cb_PriceIntPart.Checked;
+            param.MaxPostage = txt_MaxPostage.FloatValue;
+            param.PostageProc = (EPostageProc)cbo_PostageProc.SelectedIndex;
+            param.TwoPieceDiscount = txt_TwoPieceDiscount.IntValue;
 
-            m.MaxStockForSku = txt_MaxStockForSku.IntValue;
-            m.MinStockToZero = txt_MinStockToZero.IntValue;
-            m.BuyLimit = txt_BuyLimit.IntValue;
-            m.OrderLimit = txt_OrderLimit.IntValue;
-            m.SkuOptionFilterWords = rich_SkuOptionFilterWords.InnerLines;
-            m.DisableCheapSku = cb_DisableCheapSku.Checked;
-            m.CheapSkuPrice = txt_CheapSkuPrice.FloatValue;
+            param.MaxStockForSku = txt_MaxStockForSku.IntValue;
+            param.MinStockToZero = txt_MinStockToZero.IntValue;
+            param.BuyLimit = txt_BuyLimit.IntValue;
+            param.OrderLimit = txt_OrderLimit.IntValue;
+            param.SkuOptionFilterWords = rich_SkuOptionFilterWords.InnerLines;
+            param.DisableCheapSku = cb_DisableCheapSku.Checked;
+            param.CheapSkuPrice = txt_CheapSkuPrice.FloatValue;
             #endregion
 
             #region 图片设置
-            m.UseDirectPicLink = cb_UseSrcPicLink.Checked;
-            m.RemoveFirstGallery = cb_RemoveFirstGallery.Checked;
-            m.FillGalleryCountWithOther = cb_FillGallery.Checked;
-            m.FillGalleryCount = txt_FillGalleryCount.IntValue;
-            m.RandGallerySequence = cb_RandomGallery.Checked;
-            m.FilterGalleryCount = cb_FilterGalleryCount.Checked;
-            m.MinGalleryCount = txt_MinGalleryCount.IntValue;
-            m.RemoveFirstDetail = cb_RemoveFirstDetail.Checked;
-            m.RemoveLastDetail = cb_RemoveLastDetail.Checked;
+            param.UseDirectPicLink = cb_UseSrcPicLink.Checked;
+            param.RemoveFirstGallery = cb_RemoveFirstGallery.Checked;
+            param.FillGalleryCountWithOther = cb_FillGallery.Checked;
+            param.FillGalleryCount = txt_FillGalleryCount.IntValue;
+            param.RandGallerySequence = cb_RandomGallery.Checked;
+            param.FilterGalleryCount = cb_FilterGalleryCount.Checked;
+            param.MinGalleryCount = txt_MinGalleryCount.IntValue;
+            param.RemoveFirstDetail = cb_RemoveFirstDetail.Checked;
+            param.RemoveLastDetail = cb_RemoveLastDetail.Checked;
             #endregion
 
             #region 其它设置
-            m.GroupCount = txt_GroupCount.IntValue;
-            m.UploadToDraft = cb_UploadToDrafts.Checked;
-            m.FruitClaim = cb_FruitClaim.Checked;
-            m.PunishTen = cb_PunishTen.Checked;
-            m.RefundInWeek = cb_RefundInWeek.Checked;
-            m.IsPresale = cb_Presale.Checked;
-            m.PresaleStamp = dt_PreSale.Value.ToTimeStamp_S();
-            m.SendTimeProc = (ESendTimeProc)cbo_SendTimeProc.SelectedIndex;
+            param.GroupCount = txt_GroupCount.IntValue;
+            param.UploadToDraft = cb_UploadToDrafts.Checked;
+            param.FruitClaim = cb_FruitClaim.Checked;
+            param.PunishTen = cb_PunishTen.Checked;
+            param.RefundInWeek = cb_RefundInWeek.Checked;
+            param.IsPresale = cb_Presale.Checked;
+            param.PresaleStamp = dt_PreSale.Value.ToTimeStamp_S();
+            param.SendTimeProc = (ESendTimeProc)cbo_SendTimeProc.SelectedIndex;
             #endregion
 
             CfgMulti<ItemUploadParam>.SaveConfigOf(CfgName, tips);
@@ -311,17 +311,16 @@ namespace Metro.ItemUpload
 
         private void cbo_CateMethod_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Index 2 is "指定类目", the third item added in KItemUpload_Load. Only that mode uses the
-            // fixed category, so the picker button is enabled for it alone. Reordering the items
-            // breaks this check.
-            btn_ChoseCate.Enabled = cbo_CateMethod.SelectedIndex == 2;
+            // Only "指定类目" uses the fixed category, so the picker button is enabled for it alone.
+            // The items are added in KItemUpload_Load in the order of ECateMethod.
+            btn_ChoseCate.Enabled = cbo_CateMethod.SelectedIndex == (int)ECateMethod.FixOne;
         }
 
         private void cbo_BrandProc_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Index 4 is "自定义品牌". The custom brand text box is editable only in that mode, so this
-            // number must follow the item order in KItemUpload_Load.
-            txt_CustomBrand.Enabled = cbo_BrandProc.SelectedIndex == 4;
+            // The custom brand text box is editable only for "自定义品牌". The items are added in
+            // KItemUpload_Load in the order of EBrandProc.
+            txt_CustomBrand.Enabled = cbo_BrandProc.SelectedIndex == (int)EBrandProc.Custom;
         }
 
         private void btn_SaveConfig_Click(object sender, EventArgs e)
@@ -340,8 +339,7 @@ namespace Metro.ItemUpload
             for(int i = 0; i < csv.RecordNumber; ++i)
             {
                 var link = csv.GetString(i, 0);
-                var name = string.Empty;
-                
+
                 // Rows whose first column is not an item link are skipped quietly.
                 if (!PlatTool.IsItemLink(link))
                     continue;
@@ -358,7 +356,7 @@ namespace Metro.ItemUpload
 
                 // The imported CSV carries only the link column, so the custom title always starts
                 // as the empty string here.
-                uploadInfo.CustomTitle = name;
+                uploadInfo.CustomTitle = string.Empty;
                 AttachUploadInfo(uploadInfo);
 
                 // Yields to the UI thread once every 1000 records, including record 0, so a large
@@ -398,15 +396,15 @@ namespace Metro.ItemUpload
 
             var frm = new KInput();
             frm.Text = "自定义标题";
-            frm.UserData = cell.OwningRow.Tag as UploadInfo;
+            frm.UserData = cell.OwningRow.Tag;
             frm.InitTxt(cell.OwningRow.GetCellByProp("item_title").Value as string, "输入自定义标题");
             frm.OnInput = OnInputTitle;
             frm.Show(this);
         }
 
-        void OnInputTitle(object ud, string title)
+        void OnInputTitle(object userData, string title)
         {
-            var info = ud as UploadInfo;
+            var info = userData as UploadInfo;
             info.CustomTitle = title;
 
             // The row may have been deleted while the dialog was open.
@@ -420,28 +418,28 @@ namespace Metro.ItemUpload
         /// The columns are filled in the order declared in the constructor: source, destination,
         /// title, shop, category and lowest group price.
         /// </summary>
-        public DataGridViewRow AttachUploadSuccess(UploadSuccess ret)
+        public DataGridViewRow AttachUploadSuccess(UploadSuccess success)
         {
-            return this.dg_SuccessList.NewRow(ret,
-                new CellData(ret.SrcBrief, ret.SrcLink),
-                new CellData(ret.DestId, ret.DestLink),
-                ret.Title,
-                Singleton<MallMgr>.Instance.GetDisplayName(ret.MallAcc),
-                PinDDCateTree.Instance.GetBriefPath(ret.LeafCatId),
-                ret.MinPrice
+            return this.dg_SuccessList.NewRow(success,
+                new CellData(success.SrcBrief, success.SrcLink),
+                new CellData(success.DestId, success.DestLink),
+                success.Title,
+                Singleton<MallMgr>.Instance.GetDisplayName(success.MallAcc),
+                PinDDCateTree.Instance.GetBriefPath(success.LeafCatId),
+                success.MinPrice
                 );
         }
 
-        public void AttachUploadFail(UploadFail ret)
+        public void AttachUploadFail(UploadFail fail)
         {
-            var dr = dg_List.GetRowById(ret.UniqueId);
+            var dr = dg_List.GetRowById(fail.UniqueId);
             // The row may already be gone, for example deleted by the user, so the callback is
             // ignored when no row is found.
             if (null == dr) return;
             
             // A failure message overwrites the progress text in the last column. The row stays in
             // the list so it can be selected and run again.
-            dr.GetCellByIndex(-1).Value = ret.ErrMsg;
+            dr.GetCellByIndex(-1).Value = fail.ErrMsg;
         }
 
         private void tsb_Input_Click(object sender, EventArgs e)
@@ -453,9 +451,9 @@ namespace Metro.ItemUpload
             frm.Show(this);
         }
 
-        void OnInputLinks(object ud, string str)
+        void OnInputLinks(object userData, string links)
         {
-            this.ImportUploadData(str);
+            this.ImportUploadData(links);
         }
 
         private void tsb_Import_Click(object sender, EventArgs e)
@@ -503,7 +501,7 @@ namespace Metro.ItemUpload
             ItemUploader?.Stop();
         }
 
-        private void OnPassedTime(TaskPool pool, int n)
+        private void OnPassedTime(TaskPool pool, int interval)
         {
         }
 
