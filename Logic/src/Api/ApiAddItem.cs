@@ -109,12 +109,12 @@ namespace Logic.Api
                 Param.Add ("order_limit", 999999);
             }
 
-            List<object> gullerys = new List<object>();
+            List<object> galleryUrls = new List<object>();
             List<object> details = new List<object>();
             
             foreach (ItemImage image in DestItem.Gallerys)
             {
-                gullerys.Add (image.DestUrl);
+                galleryUrls.Add (image.DestUrl);
             }
 
             foreach (ItemImage image in DestItem.Details)
@@ -122,42 +122,42 @@ namespace Logic.Api
                 details.Add (image.DestUrl);
             }
 
-            Param.Add ("carousel_gallery", gullerys);
+            Param.Add ("carousel_gallery", galleryUrls);
             Param.Add ("detail_gallery", details);
 
-            List<Dictionary<string, object>> ls_des = new List<Dictionary<string, object>>();
+            List<Dictionary<string, object>> propList = new List<Dictionary<string, object>>();
 
-            foreach (PropUpload ts in UpPropList)
+            foreach (PropUpload upProp in UpPropList)
             {
-                Dictionary<string, object> proj = new Dictionary<string, object>();
+                Dictionary<string, object> propEntry = new Dictionary<string, object>();
 
-                proj["template_pid"] = ts.Template.Pid;
+                propEntry["template_pid"] = upProp.Template.Pid;
 
                 // An option id wins over free text; two values are joined with a comma, e.g.
                 // "10,20". With neither, only the template id is sent.
-                if (ts.OptionVid > 0)
+                if (upProp.OptionVid > 0)
                 {
-                    proj["vid"] = ts.OptionVid;
+                    propEntry["vid"] = upProp.OptionVid;
                 }
-                else if (!string.IsNullOrEmpty (ts.Value) &&
-                    !string.IsNullOrEmpty (ts.Value2))
+                else if (!string.IsNullOrEmpty (upProp.Value) &&
+                    !string.IsNullOrEmpty (upProp.Value2))
                 {
-                    proj["value"] = ts.Value + "," + ts.Value2;
+                    propEntry["value"] = upProp.Value + "," + upProp.Value2;
                 }
-                else if (!string.IsNullOrEmpty (ts.Value))
+                else if (!string.IsNullOrEmpty (upProp.Value))
                 {
-                    proj["value"] = ts.Value;
-                }
-
-                if (!string.IsNullOrEmpty (ts.ValueUnit))
-                {
-                    proj["value_unit"] = ts.ValueUnit;
+                    propEntry["value"] = upProp.Value;
                 }
 
-                ls_des.Add (proj);
+                if (!string.IsNullOrEmpty (upProp.ValueUnit))
+                {
+                    propEntry["value_unit"] = upProp.ValueUnit;
+                }
+
+                propList.Add (propEntry);
             }
 
-            Param.Add ("goods_properties", ls_des);
+            Param.Add ("goods_properties", propList);
 
             List<object> skus = new List<object>();
             foreach (SkuProduct product in DestItem.SkuProducts)
@@ -200,8 +200,8 @@ namespace Logic.Api
 
             // Market price is four times the highest SKU price, e.g. a maximum of 25.00 gives
             // 100.00, sent as 10000 fen.
-            float fin_max = PriceTool.PriceMulti (DestItem.MaxPrice, 4.0f);
-            Param.Add ("market_price", PriceTool.ToFen (fin_max));
+            float marketPrice = PriceTool.PriceMulti (DestItem.MaxPrice, 4.0f);
+            Param.Add ("market_price", PriceTool.ToFen (marketPrice));
 
             DoCall();
         }
@@ -232,7 +232,7 @@ namespace Logic.Api
             if (err_msg.Contains ("规格") && err_msg.Contains ("过多"))
             {
                 // Drops options beyond MaxSkuCount so the next attempt sends fewer SKUs.
-                DestItem.RejectTooMuchOptions (Logic.Common.Define.MaxSkuCount);
+                DestItem.RejectTooMuchOptions (Define.MaxSkuCount);
                 DelayDoAdd();
                 return;
             }
@@ -241,7 +241,7 @@ namespace Logic.Api
                 err_msg.Contains ("Spec加和数量超过限制") || //不通用？
                 err_msg.Contains ("规格值加和数量超过限制")) //不通用？
             {
-                DestItem.RejectTooMuchOptions (Logic.Common.Define.MaxSkuCount);
+                DestItem.RejectTooMuchOptions (Define.MaxSkuCount);
                 DelayDoAdd();
                 return;
             }

@@ -21,7 +21,7 @@ namespace Logic.Api
 
         /// <summary>
         /// Checks the mall, API function and stored authorization, then adds the access token
-        /// before the signed call; any gap fails the task without a request.
+        /// before the signed call; when any of them is missing the task fails without a request.
         /// </summary>
         protected override void DoCall ()
         {

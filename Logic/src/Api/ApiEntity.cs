@@ -34,7 +34,7 @@ namespace Logic.Api
         /// </summary>
         public string AuthUrl => $"https://mms.pinduoduo.com/open.html?response_type=code&client_id={ClientId}&redirect_uri={RedirectUri}";
 
-        public string OrderUrl => $"";
+        public string OrderUrl => "";
 
         public ApiEntity(EApiId apiId, EApiFunc apiFunc, string name, string clientId, string secret, string uri, string serviceId)
         {
@@ -71,10 +71,9 @@ namespace Logic.Api
             sb.Append(ClientSecret);
 
             //加密
-            string str = sb.ToString();
-            string ent = Encrypter.md5(str);
+            string sign = Encrypter.md5(sb.ToString());
 
-            return TResult.Succeed(ent);
+            return TResult.Succeed(sign);
         }
 
         /// <summary>
@@ -129,7 +128,7 @@ namespace Logic.Api
             string result = await http.DoPostJson(formatParam);
             if (string.IsNullOrEmpty(result))
             {
-                return $"调用失败: 无返回值";
+                return "调用失败: 无返回值";
             }
             try
             {

@@ -168,7 +168,6 @@ namespace Logic.Api
             {
                 return "未查询到子属性列表";
             }
-            var list = PropTmplMap_Tail[key];
             return PropTmplMap_Tail[key];
         }
 

@@ -49,12 +49,12 @@ namespace Logic.Api
         {
             var j_resp = j_obj["mall_info_get_response"];
 
-            var i = new MallPlatInfo();
-            i.account = Mall.Account;
-            i.mall_id = j_resp["mall_id"].Value<string>();
-            i.nick_name = j_resp["mall_name"].Value<string>();
-            i.merchant_type = j_resp["merchant_type"].Value<int>();
-            Success(i);
+            var info = new MallPlatInfo();
+            info.account = Mall.Account;
+            info.mall_id = j_resp["mall_id"].Value<string>();
+            info.nick_name = j_resp["mall_name"].Value<string>();
+            info.merchant_type = j_resp["merchant_type"].Value<int>();
+            Success(info);
         }
     }
 
@@ -69,22 +69,22 @@ namespace Logic.Api
 
         protected override void OnCallSucceed(JObject j_obj)
         {
-            var pairList = new List<CostTemplate>();
+            var tmplList = new List<CostTemplate>();
             JToken j_resp = j_obj.GetChild("goods_logistics_template_get_response");
             int total = j_resp.GetValue("total_count", 0);
             // A zero total returns an empty list without reading the template list field.
             if (total == 0)
             {
-                Success(pairList); return;
+                Success(tmplList); return;
             }
             foreach(var j_unit in j_resp.GetChild("logistics_template_list"))
             {
-                var pair = new CostTemplate();
-                pair.Id = j_unit.GetValue("template_id", null as string);
-                pair.Name = j_unit.GetValue("template_name", null as string);
-                pairList.Add(pair);
+                var tmpl = new CostTemplate();
+                tmpl.Id = j_unit.GetValue("template_id", null as string);
+                tmpl.Name = j_unit.GetValue("template_name", null as string);
+                tmplList.Add(tmpl);
             }
-            Success(pairList);
+            Success(tmplList);
         }
     }
 }

@@ -71,7 +71,7 @@ namespace Logic.Common
         /// Only one generation runs at a time; a second call while IsRunning is true returns at
         /// once. Being async void, exceptions here are not observed by the caller.
         /// </summary>
-        public async void DoGenerate (bool addtional = true)
+        public async void DoGenerate (bool additional = true)
         {
             if (IsRunning)  {  return; }// 正在执行
 
@@ -179,7 +179,6 @@ namespace Logic.Common
                 }
 
                 parent.AddChild (cate);
-                continue;
             }
 
             GLogger.Warning("组装成功: " + parent.Name);
@@ -215,11 +214,11 @@ namespace Logic.Common
         {
             // Prefers a candidate whose top-level category matches the mall's own category name;
             // otherwise the first one. An empty list throws.
-            foreach (PlatCate i in cateList)
+            foreach (PlatCate cate in cateList)
             {
-                if (i.Staple.Name == mall.pdd_cate_name)
+                if (cate.Staple.Name == mall.pdd_cate_name)
                 {
-                    return i;
+                    return cate;
                 }
             }
 

@@ -77,7 +77,7 @@ back_9 text)";
                 string group = SqliteHelper.GetValue<string>(reader, "groupName");
                 string cate = SqliteHelper.GetValue<string>(reader, "cateName");
                 string merchant = SqliteHelper.GetValue<string>(reader, "back_1");
-                string remakrs = SqliteHelper.GetValue<string>(reader, "remarks");
+                string remarks = SqliteHelper.GetValue<string>(reader, "remarks");
                 string ent_cookie = SqliteHelper.GetValue<string>(reader, "cookie");
                 long stamp = SqliteHelper.GetValue<long>(reader, "loginStamp");
                 string tmplName = SqliteHelper.GetValue<string>(reader, "tmplName");
@@ -86,7 +86,7 @@ back_9 text)";
 
                 TCookies cookies = TCookies.FromEnt(ent_cookie);
                 List<AuthInfo> auth = ListExt.FromEnt<AuthInfo>(ent_auth);
-                Singleton<MallMgr>.Instance.CreateMallFromDB(account, pwd, nick, group, cate, merchant, remakrs,
+                Singleton<MallMgr>.Instance.CreateMallFromDB(account, pwd, nick, group, cate, merchant, remarks,
                     cookies, stamp, tmplName, tmplId, auth);
             }
         }
@@ -96,7 +96,7 @@ back_9 text)";
             if (!await CheckRecord(mall)) return false;
 
             string ent_cookie = mall.Cookies.GetEnt();
-            string ent_auth = ListExt.GetEnt<AuthInfo>((IList<AuthInfo>)mall.AuthInfos);
+            string ent_auth = ListExt.GetEnt(mall.AuthInfos);
             string cmd = string.Format(@"update malllist set 
 password='{0}',
 nick='{1}',

@@ -43,16 +43,16 @@ namespace Logic.MallDef
             }
             mall.SetAuthInfo(info.AuthInfo);
             // 请求
-            ApiQueryMallInfo task1 = new ApiQueryMallInfo();
-            task1.Mall = mall;
-            task1.ApiId = info.AuthInfo.ApiId;
+            ApiQueryMallInfo infoTask = new ApiQueryMallInfo();
+            infoTask.Mall = mall;
+            infoTask.ApiId = info.AuthInfo.ApiId;
             // 等待
-            await task1.AwaitDrive(null);
+            await infoTask.AwaitDrive();
             // A failed info query still keeps the authorization and saves the shop; only the name
             // and category fields stay empty.
-            if (task1.IsSuccess)
+            if (infoTask.IsSuccess)
             {
-                mall.SetPlatInfo(task1.RetValue);
+                mall.SetPlatInfo(infoTask.RetValue);
             }
             // 自动选择运费模板
             mall.AutoChoseCostTmpl();

@@ -136,11 +136,11 @@ namespace Logic.MallDef
         {
             if (list.Count == 0) return;
 
-            foreach (var i in list)
+            foreach (var mall in list)
             {
                 MallCheckLoginTask task = new MallCheckLoginTask()
                 {
-                    TargetMall = i,
+                    TargetMall = mall,
                     Delay = 200,
                 };
                 Pool.AddTask(task);

@@ -33,7 +33,7 @@ namespace Logic.Touch
                 await task.AwaitDrive();
                 // A failed task has no list; its error (the gateway's) is the message.
                 if (!task.IsSuccess) return task.RetError;
-                return (TRetList<CostTemplate>)task.RetValue;
+                return task.RetValue;
             };
 
             #endregion
