@@ -76,21 +76,21 @@ namespace Base.Http
 
         public async Task<string> DoGet()
         {
-            var bytes = await Send("GET", null, null);
-            return bytes == null ? null : bytes.Text;
+            var reply = await Send("GET", null, null);
+            return reply == null ? null : reply.Text;
         }
 
         public async Task<byte[]> DoGetBytes()
         {
-            var bytes = await Send("GET", null, null);
-            return bytes?.Data;
+            var reply = await Send("GET", null, null);
+            return reply?.Data;
         }
 
         public async Task<string> DoPostJson(Dictionary<string, object> body)
         {
             string json = JsonConvert.SerializeObject(body ?? new Dictionary<string, object>());
-            var bytes = await Send("POST", "application/json; charset=utf-8", Encoding.UTF8.GetBytes(json));
-            return bytes == null ? null : bytes.Text;
+            var reply = await Send("POST", "application/json; charset=utf-8", Encoding.UTF8.GetBytes(json));
+            return reply == null ? null : reply.Text;
         }
 
         public async Task<string> DoPostForm(Dictionary<string, object> form)
@@ -107,8 +107,8 @@ namespace Base.Http
                     sb.Append(Uri.EscapeDataString(pair.Value?.ToString() ?? string.Empty));
                 }
             }
-            var bytes = await Send("POST", "application/x-www-form-urlencoded; charset=utf-8", Encoding.UTF8.GetBytes(sb.ToString()));
-            return bytes == null ? null : bytes.Text;
+            var reply = await Send("POST", "application/x-www-form-urlencoded; charset=utf-8", Encoding.UTF8.GetBytes(sb.ToString()));
+            return reply == null ? null : reply.Text;
         }
 
         #endregion

@@ -254,9 +254,8 @@ namespace Base.MTask
             }
             int left = tasks.Count;
             string lastErr = null;
-            foreach (var one in tasks.ToArray())
+            foreach (var task in tasks.ToArray())
             {
-                var task = one;
                 task.AwaitDrive(pool).ContinueWith(t =>
                 {
                     left--;
